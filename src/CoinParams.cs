@@ -1,0 +1,12 @@
+///////////////////////////////////////////////////////////////////////////////
+/// 金額.
+///////////////////////////////////////////////////////////////////////////////
+public class CoinParams {
+	/// <summary>
+	/// Work.GetCoinParams matches on id, and the first match wins.
+	/// </summary>
+	public string				id;
+	public int			 		coin;
+	public int			 		score;
+	public int			 		fever;
+}

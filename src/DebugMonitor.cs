@@ -1,0 +1,9 @@
+using UnityEngine;
+#if UNITY_IPHONE
+#elif UNITY_ANDROID
+#endif
+
+public class DebugMonitor : Task
+{
+
+}

@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+///////////////////////////////////////////////////////////////////////////////
+/// ギミック登場リスト情報.
+///////////////////////////////////////////////////////////////////////////////
+public class GimmickAndGroundInfo{
+	public string			id;				// ID.
+	/// <summary>
+	/// Starts as an empty list rather than null, so entries can be added directly.
+	/// </summary>
+	public List<string>		groundIds = new List<string>();	// ギミック登場リスト.
+}
