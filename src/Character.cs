@@ -72,6 +72,8 @@ public class Character : Task {
 		Large = 0,						// 大
 		Small,							// 小
 	}
+	// Character numbers for CharacterGroup.GetCharacter; 0 is the main cat.
+	public static class Identify { public const int Main = 0; }
 
 	// 変数宣言
 

@@ -3,7 +3,6 @@ using System;
 
 using System.Collections.Generic;
 
-using JsonFx.Json;
 
 /// <summary>
 /// Startup logo task. It runs the phases INIT, FADE_IN, LOAD and FADE_OUT in that order, loads

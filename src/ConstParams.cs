@@ -29,6 +29,7 @@ public class ConstParams
 	public static readonly int LEVEL_FEVER = 90;
 	public static readonly int CHARACTER_TYPE_MAX = 50;
 	public static readonly int CHARACTER_MAX = 21;
+	public static readonly int NUM_CHARACTERS_IN_ONE_TYPE = 5;	// cats per type; ids are type*10 + slot 0..4
 
 	public static readonly float CHARACTER_ROTATION     = 40.0f;
 	public static readonly int   CHARACTER_ANIMATION_TIME = 4;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using JsonFx.Json;
 
 /// <summary>
 /// Screen task driven once per frame by OnUpdate; each phase handler keys its one-time setup off

@@ -1087,7 +1087,7 @@ public class Dialog : Task
 		f_animationSprites[ANIMATION_00].SetParent(f_menuSprites[MENU_DIALOG].GetGameObject("menu_dialog_00"));
 
 		// キャラを生成
-		f_character.Create2D(f_commonString, Character.Character2DType.Player);
+		f_character.Create2D(f_commonString, Work.GetCharacterLevel(Work.GetCharacterType(f_commonString)));
 		f_character.SetScale(1.5f, 1.5f, 1.5f);
 		f_character.SetPosition2D(0, 150, f_layer - 30);
 		f_character.SetParent(f_menuSprites[MENU_DIALOG].GetGameObject("menu_dialog_00"));
@@ -1395,7 +1395,7 @@ public class Dialog : Task
 		f_animationSprites[ANIMATION_00].SetParent(f_menuSprites[MENU_DIALOG].GetGameObject("menu_dialog_00"));
 
 		// キャラを生成
-		f_character.Create2D(f_commonString, Character.Character2DType.Player);
+		f_character.Create2D(f_commonString, Work.GetCharacterLevel(Work.GetCharacterType(f_commonString)));
 		f_character.SetScale(1.5f, 1.5f, 1.5f);
 		f_character.SetPosition2D(0, 150, f_layer - 30);
 		f_character.SetParent(f_menuSprites[MENU_DIALOG].GetGameObject("menu_dialog_00"));

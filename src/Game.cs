@@ -622,7 +622,7 @@ public class Game : Task
 				if (Work.continues.IsCloseWait())
 				{
 					HideTelop();
-					if (Work.continues.GetContinueType() == Continues.CONTINUE_TYPE_RETRY)
+					if (Work.continues.GetContinueType() == Continues.ContinueType.Retry)
 					{
 						SetPhase(PHASE_RETRY);
 					}

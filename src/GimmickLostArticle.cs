@@ -63,7 +63,7 @@ public class GimmickLostArticle : Gimmick {
 				// Collider width and height are scaled by the main character's suction rate so a
 				// higher rate pulls items in from farther away; depth is left unchanged.
 				CharacterTypeParams characterTypeParams = Work.characterGroup.GetCharacter(0).GetCharacterTypeParams();
-				float treasureColliderRate = characterTypeParams.lostArticleSuctionRate;
+				int treasureColliderRate = characterTypeParams.lostArticleSuctionRate;
 				float rate = Work.PersentToRate(treasureColliderRate);
 				Vector3 size = f_models[0].GetBoxCollider().size;
 				f_models[0].SetBoxColliderSize(size.x*rate, size.y*rate, size.z);

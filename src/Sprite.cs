@@ -78,6 +78,8 @@ public class Sprite : Base
         Canceled,   // 対象上で離した（Ended）以外
         Out,        // ターゲットから外れた
     }
+    // Layers for SetRenderTarget. No render-texture camera exists (cameras draw only layers 0 and 8) and these pictures sit on the 2D menus, so 8.
+    public static class RenderTarget { public const int RenderTextureA = (int)Work.RenderTarget.Render2D; }
 
     // 表示フラグ
     protected bool f_visible = true;
