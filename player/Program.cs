@@ -11,6 +11,8 @@ public static class Program
 {
 	public static int Main(string[] args)
 	{
+		// Numbers in data and scripts are written with a dot, whatever the machine's culture.
+		CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		string script = null;
 		for (int i = 0; i < args.Length; i++) {
 			if (args[i] == "--data" && i + 1 < args.Length) Host.SetDataPath(args[++i]);
