@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 
 public static class Program
@@ -84,7 +83,12 @@ public static class Program
 		for (int i = 0; i < n && !Host.QuitRequested; i++) Host.Frame();
 	}
 
-	/// <summary>Prints every active object, indented by depth, with its text if it shows one.</summary>
+	/// <summary>
+	/// Prints every visible object (active, not hidden by a MenuSprite or a switched-off renderer),
+	/// indented by depth, with its screen rectangle [left,bottom width x height] in screen pixels
+	/// (origin bottom-left, as touches) for widgets and UI colliders, else its world position, a
+	/// widget's alpha when below 1, and its text if it shows one.
+	/// </summary>
 	public static void Dump()
 	{
 		foreach (GameObject go in Host.Roots) Dump(go.transform, 0);
@@ -92,31 +96,81 @@ public static class Program
 
 	static void Dump(Transform t, int depth)
 	{
-		if (!t.gameObject.activeSelf) return;
+		if (!Visible(t.gameObject)) return;
 		string text = TextOf(t.gameObject);
 		Vector3 p = t.position;
-		Console.WriteLine(new string(' ', depth * 2) + t.gameObject.name
-			+ string.Format(CultureInfo.InvariantCulture, " ({0:0.##},{1:0.##},{2:0.##})", p.x, p.y, p.z)
-			+ (text != null ? " \"" + text + "\"" : ""));
+		Rect? r = RectOf(t.gameObject);
+		string where = r.HasValue
+			? string.Format(CultureInfo.InvariantCulture, " [{0:0.#},{1:0.#} {2:0.#}x{3:0.#}]", r.Value.x, r.Value.y, r.Value.width, r.Value.height)
+			: string.Format(CultureInfo.InvariantCulture, " ({0:0.##},{1:0.##},{2:0.##})", p.x, p.y, p.z);
+		UIWidget w = t.GetComponent<UIWidget>();
+		if (w != null && w.color.a < 1f) where += string.Format(CultureInfo.InvariantCulture, " alpha {0:0.##}", w.color.a);
+		Console.WriteLine(new string(' ', depth * 2) + t.gameObject.name + where
+			+ (text != null ? " \"" + text.Replace("\n", "\\n") + "\"" : ""));
 		foreach (Transform c in t) Dump(c, depth + 1);
 	}
 
-	/// <summary>The text of a label-like component (a "text" or "Text" property), if any.</summary>
-	static string TextOf(GameObject go)
+	static bool Visible(GameObject go)
 	{
-		foreach (Component c in go.GetComponents<Component>()) {
-			PropertyInfo pi = c.GetType().GetProperty("text") ?? c.GetType().GetProperty("Text");
-			if (pi != null && pi.PropertyType == typeof(string) && pi.CanRead) return (string)pi.GetValue(c);
-		}
-		return null;
+		MenuSprite menu = go.GetComponent<MenuSprite>();
+		Renderer r = go.GetComponent<Renderer>();
+		return go.activeSelf && (menu == null || menu.IsVisible()) && (r == null || r.enabled);
 	}
 
-	/// <summary>The screen point of the first active object of that name.</summary>
+	/// <summary>The text a label (UILabel, SysFontText) shows, if any.</summary>
+	static string TextOf(GameObject go)
+	{
+		UILabel label = go.GetComponent<UILabel>();
+		if (label != null) return label.text;
+		SysFontText sys = go.GetComponent<SysFontText>();
+		return sys != null ? sys.Text : null;
+	}
+
+	/// <summary>The screen rectangle of a widget, else of an enabled collider on the UI layer.</summary>
+	static Rect? RectOf(GameObject go)
+	{
+		UIWidget w = go.GetComponent<UIWidget>();
+		BoxCollider bc = go.GetComponent<BoxCollider>();
+		Vector3 a, b;
+		if (w != null) {
+			Vector3[] c = w.worldCorners;
+			a = Vector3.Min(c[0], c[2]);
+			b = Vector3.Max(c[0], c[2]);
+		} else if (bc != null && bc.enabled && go.layer == UICamera.UI_LAYER) {
+			a = bc.bounds.min;
+			b = bc.bounds.max;
+		} else {
+			return null;
+		}
+		Vector2 s0 = UICamera.WorldToScreen(a), s1 = UICamera.WorldToScreen(b);
+		return new Rect(s0.x, s0.y, s1.x - s0.x, s1.y - s0.y);
+	}
+
+	/// <summary>
+	/// The screen point at the centre of the front-most visible object of that name with an enabled
+	/// UI collider, else of any visible object of that name.
+	/// </summary>
 	static Vector2 CentreOf(string name)
 	{
-		GameObject go = GameObject.Find(name);
-		if (go == null) { Console.Error.WriteLine("tap: no visible object " + name); return new Vector2(-1, -1); }
-		Vector3 p = go.transform.position;
-		return new Vector2(p.x, p.y);
+		GameObject best = null, any = null;
+		foreach (GameObject root in Host.Roots) Find(root.transform, name, ref best, ref any);
+		if (best != null) return UICamera.WorldToScreen(best.GetComponent<BoxCollider>().bounds.center);
+		if (any == null) { Console.Error.WriteLine("tap: no visible object " + name); return new Vector2(-1, -1); }
+		Rect? r = RectOf(any);
+		return r.HasValue ? r.Value.center : UICamera.WorldToScreen(any.transform.position);
+	}
+
+	static void Find(Transform t, string name, ref GameObject best, ref GameObject any)
+	{
+		if (!Visible(t.gameObject)) return;
+		if (t.name == name) {
+			BoxCollider bc = t.GetComponent<BoxCollider>();
+			if (bc != null && bc.enabled && t.gameObject.layer == UICamera.UI_LAYER) {
+				if (best == null || bc.bounds.center.z < best.GetComponent<BoxCollider>().bounds.center.z) best = t.gameObject;
+			} else if (any == null) {
+				any = t.gameObject;
+			}
+		}
+		foreach (Transform c in t) Find(c, name, ref best, ref any);
 	}
 }

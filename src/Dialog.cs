@@ -581,22 +581,8 @@ public class Dialog : Task
 	/// <param name="y"> Y位置 </param>
 	public void SetLoadingInfo(LoadingInfoType loadType, float x = 320.0f, float y = -400.0f)
 	{
-		// 「Loading・Connecting」を設定
-		if (loadType == LoadingInfoType.Loading)
-		{
-			f_animationSprites[ANIMATION_00].PlayAnimation("tips_nowloading_ssa");
-		}
-		else
-		{
-			f_animationSprites[ANIMATION_00].PlayAnimation("tips_connecting_ssa");
-		}
-
-		// レイヤー
-		f_animationSprites[ANIMATION_00].SetRenderTarget(8, true);
-		// 位置
-		f_animationSprites[ANIMATION_00].SetPosition(x, y, f_layer);
-		// 表示
-		f_animationSprites[ANIMATION_00].SetVisible(true);
+		// 「Loading・Connecting」を設定 (Loading does the same)
+		Loading.ShowLoadingInfo(f_animationSprites[ANIMATION_00], loadType, x, y, f_layer);
 	}
 
 	/// <summary>
