@@ -41,7 +41,7 @@ public class PlayerRun
 	}
 
 	/// <summary>The folder holding Game.slnx, above the test binaries or the current folder.</summary>
-	static string RepoRoot([System.Runtime.CompilerServices.CallerFilePath] string source = "")
+	public static string RepoRoot([System.Runtime.CompilerServices.CallerFilePath] string source = "")
 	{
 		foreach (string start in new[] { AppContext.BaseDirectory, Directory.GetCurrentDirectory(), source }) {
 			for (string dir = start; dir != null; dir = Path.GetDirectoryName(dir)) {

@@ -422,7 +422,8 @@ namespace UnityEngine
 				{
 				}
 			}
-			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+			// Only this engine's load context: a test may run the game in a context of its own.
+			foreach (Assembly a in System.Runtime.Loader.AssemblyLoadContext.GetLoadContext(typeof(Host).Assembly).Assemblies)
 			{
 				if (!s_indexed.Contains(a)) Index(a);
 			}
