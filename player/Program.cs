@@ -49,7 +49,9 @@ public static class Program
 		switch (w[0]) {
 		case "frames": Frames(int.Parse(w[1])); break;
 		case "tap":
-			Vector2 p = w.Length > 2 ? new Vector2(F(w[1]), F(w[2])) : CentreOf(w[1]);
+			Vector2? q = w.Length > 2 ? new Vector2(F(w[1]), F(w[2])) : CentreOf(w[1]);
+			if (q == null) break;
+			Vector2 p = q.Value;
 			Host.Touch(0, TouchPhase.Began, p.x, p.y); Frames(1);
 			Host.Touch(0, TouchPhase.Ended, p.x, p.y); Frames(1);
 			break;
@@ -150,12 +152,12 @@ public static class Program
 	/// The screen point at the centre of the front-most visible object of that name with an enabled
 	/// UI collider, else of any visible object of that name.
 	/// </summary>
-	static Vector2 CentreOf(string name)
+	static Vector2? CentreOf(string name)
 	{
 		GameObject best = null, any = null;
 		foreach (GameObject root in Host.Roots) Find(root.transform, name, ref best, ref any);
 		if (best != null) return UICamera.WorldToScreen(best.GetComponent<BoxCollider>().bounds.center);
-		if (any == null) { Console.Error.WriteLine("tap: no visible object " + name); return new Vector2(-1, -1); }
+		if (any == null) { Console.Error.WriteLine("tap: no visible object " + name); return null; }
 		Rect? r = RectOf(any);
 		return r.HasValue ? r.Value.center : UICamera.WorldToScreen(any.transform.position);
 	}
