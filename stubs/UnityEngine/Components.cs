@@ -326,17 +326,16 @@ namespace UnityEngine
 		{
 			get
 			{
-				Vector3 c, s;
+				Vector3 c, s, position, scale;
+				Quaternion q;
 				LocalBox(out c, out s);
-				Transform t = transform;
-				Vector3 scale = t.lossyScale;
-				Quaternion q = t.rotation;
+				WorldPose(transform, out position, out q, out scale);
 				Vector3 sc = Vector3.Scale(c, scale);
 				Vector3 h = Vector3.Scale(s, scale) * 0.5f;
 				h = new Vector3(Math.Abs(h.x), Math.Abs(h.y), Math.Abs(h.z));
 				Bounds b = new Bounds();
 				if (q.x == 0f && q.y == 0f && q.z == 0f) {
-					b.center = t.position + sc;
+					b.center = position + sc;
 					b.extents = h;
 					return b;
 				}
@@ -346,13 +345,31 @@ namespace UnityEngine
 				float m00 = 1f - 2f * (yy + zz), m01 = 2f * (xy - wz), m02 = 2f * (xz + wy);
 				float m10 = 2f * (xy + wz), m11 = 1f - 2f * (xx + zz), m12 = 2f * (yz - wx);
 				float m20 = 2f * (xz - wy), m21 = 2f * (yz + wx), m22 = 1f - 2f * (xx + yy);
-				b.center = t.position + new Vector3(m00 * sc.x + m01 * sc.y + m02 * sc.z, m10 * sc.x + m11 * sc.y + m12 * sc.z, m20 * sc.x + m21 * sc.y + m22 * sc.z);
+				b.center = position + new Vector3(m00 * sc.x + m01 * sc.y + m02 * sc.z, m10 * sc.x + m11 * sc.y + m12 * sc.z, m20 * sc.x + m21 * sc.y + m22 * sc.z);
 				b.extents = new Vector3(
 					Math.Abs(m00) * h.x + Math.Abs(m01) * h.y + Math.Abs(m02) * h.z,
 					Math.Abs(m10) * h.x + Math.Abs(m11) * h.y + Math.Abs(m12) * h.z,
 					Math.Abs(m20) * h.x + Math.Abs(m21) * h.y + Math.Abs(m22) * h.z);
 				return b;
 			}
+		}
+
+		/// <summary>
+		/// The world position, rotation and scale of t, composed as Transform does (scale, then
+		/// rotate, then translate) in one walk up the parents.
+		/// </summary>
+		private static void WorldPose(Transform t, out Vector3 position, out Quaternion rotation, out Vector3 scale)
+		{
+			if (t.m_parent == null) {
+				position = t.m_localPosition;
+				rotation = t.m_localRotation;
+				scale = t.m_localScale;
+				return;
+			}
+			WorldPose(t.m_parent, out position, out rotation, out scale);
+			position = position + rotation * Vector3.Scale(scale, t.m_localPosition);
+			rotation = rotation * t.m_localRotation;
+			scale = Vector3.Scale(scale, t.m_localScale);
 		}
 
 		/// <summary>The shape's box in local space (centre and size).</summary>
@@ -746,7 +763,7 @@ namespace UnityEngine
 				Move(r, mine, v * h);
 				foreach (Shape body in mine) {
 					foreach (Shape other in shapes) {
-						if (other.collider.isTrigger || ReferenceEquals(other.body, r)) continue;
+						if (other.collider.isTrigger || ReferenceEquals(other.body, r) || !body.bounds.Intersects(other.bounds)) continue;
 						if (s_ignored.Contains(new Pair(body.collider, other.collider))) continue;
 						Resolve(r, mine, body, other, ref v, k);
 					}
@@ -815,10 +832,10 @@ namespace UnityEngine
 					if (b.body != null && j < i) continue;	// body-body pairs once
 					bool trigger = a.collider.isTrigger || b.collider.isTrigger;
 					if (!trigger && a.body.isKinematic && (b.body == null || b.body.isKinematic)) continue;
-					Pair p = new Pair(a.collider, b.collider);
-					if (s_ignored.Contains(p) || found.ContainsKey(p)) continue;
 					Contact c = Touch(a, b, trigger);
-					if (c != null) found[p] = c;
+					if (c == null) continue;
+					Pair p = new Pair(a.collider, b.collider);
+					if (!s_ignored.Contains(p) && !found.ContainsKey(p)) found[p] = c;
 				}
 			}
 			return found;
