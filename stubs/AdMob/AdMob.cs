@@ -5,7 +5,6 @@ using UnityEngine;
 public enum AdMobPosition
 {
 	Bottom = 0,
-	Top = 1,
 }
 
 public static class AdBannerObserver

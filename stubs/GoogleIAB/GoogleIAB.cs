@@ -5,7 +5,6 @@
 // during the call, through GoogleIABManager.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 
 public class GooglePurchase
@@ -13,8 +12,6 @@ public class GooglePurchase
 	public enum GooglePurchaseState
 	{
 		Purchased = 0,
-		Canceled = 1,
-		Refunded = 2,
 	}
 
 	public string orderId;
@@ -233,20 +230,8 @@ public static class GoogleIAB
 			return s_prices;
 		}
 		s_prices = new Dictionary<string, string>();
-		string path = Path.Combine(AppContext.BaseDirectory, "GoogleIAB", "products.txt");
-		if (!File.Exists(path))
+		foreach (string[] cols in Listing.Read("GoogleIAB", "products.txt", "product"))
 		{
-			UnityEngine.Debug.LogWarning("GoogleIAB: no product list at " + path);
-			return s_prices;
-		}
-		foreach (string raw in File.ReadAllLines(path))
-		{
-			string line = raw.Trim();
-			if (line.Length == 0 || line.StartsWith("#"))
-			{
-				continue;
-			}
-			string[] cols = line.Split('\t');
 			s_prices[cols[0].Trim()] = (cols.Length > 1) ? cols[1].Trim() : string.Empty;
 		}
 		return s_prices;

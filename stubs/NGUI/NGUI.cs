@@ -34,7 +34,6 @@ public class UIWidget : MonoBehaviour
 		Left,
 		Center,
 		Right,
-		BottomLeft,
 		Bottom,
 		BottomRight,
 	}
@@ -42,7 +41,6 @@ public class UIWidget : MonoBehaviour
 	public Color color = Color.white;
 	public int width;
 	public int height;
-	public int depth;
 	public Pivot pivot = Pivot.Center;
 
 	public float alpha

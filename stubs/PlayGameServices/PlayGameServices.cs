@@ -8,7 +8,6 @@
 // (-1 is Unknown, as no game value maps to it).
 using System;
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 
 /// <summary>The game's leaderboard time scope (named by GameServicesManager, Title and Result).</summary>
@@ -236,20 +235,8 @@ public static class PlayGameServices
 			return s_achievements;
 		}
 		s_achievements = new List<GPGAchievementMetadata>();
-		string path = Path.Combine(AppContext.BaseDirectory, "PlayGameServices", "achievements.txt");
-		if (!File.Exists(path))
+		foreach (string[] cols in Listing.Read("PlayGameServices", "achievements.txt", "achievement"))
 		{
-			UnityEngine.Debug.LogWarning("PlayGameServices: no achievement list at " + path);
-			return s_achievements;
-		}
-		foreach (string raw in File.ReadAllLines(path))
-		{
-			string line = raw.Trim();
-			if (line.Length == 0 || line.StartsWith("#"))
-			{
-				continue;
-			}
-			string[] cols = line.Split('\t');
 			int steps = 0;
 			if (cols.Length > 1)
 			{

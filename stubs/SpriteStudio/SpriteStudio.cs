@@ -386,29 +386,17 @@ public interface SsInterpolatable
 
 public interface SsKeyFrameInterface
 {
-	SsCurveParams Curve { get; set; }
-	object ObjectValue { get; set; }
-	int Time { get; set; }
+	SsCurveParams Curve { get; }
+	object ObjectValue { get; }
+	int Time { get; }
 }
 
 public enum SsKeyAttr
 {
-	PosX,
-	PosY,
-	Angle,
-	ScaleX,
-	ScaleY,
-	Trans,
-	Hide,
-	User,
-	Sound,
 }
 
 public enum SsKeyCastType
 {
-	Bool,
-	Int,
-	Float,
 }
 
 public enum SsKeyValueType
@@ -416,6 +404,4 @@ public enum SsKeyValueType
 	Param,
 	User,
 	Sound,
-	Color,
-	Vertex,
 }

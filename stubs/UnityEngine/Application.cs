@@ -6,15 +6,12 @@ namespace UnityEngine
 {
 	public enum SystemLanguage
 	{
-		English = 10,
 		Japanese = 22,
-		Unknown = 42,
 	}
 
 	public enum NetworkReachability
 	{
 		NotReachable = 0,
-		ReachableViaCarrierDataNetwork = 1,
 		ReachableViaLocalAreaNetwork = 2,
 	}
 
@@ -30,8 +27,6 @@ namespace UnityEngine
 			set { s_targetFrameRate = value; }
 		}
 
-		public static bool isEditor { get { return false; } }
-		public static bool isPlaying { get { return true; } }
 		public static SystemLanguage systemLanguage { get { return SystemLanguage.Japanese; } }
 		public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
 

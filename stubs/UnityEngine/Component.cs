@@ -14,21 +14,11 @@ namespace UnityEngine
 
 		public GameObject gameObject { get { return m_gameObject; } }
 		public Transform transform { get { return m_gameObject != null ? m_gameObject.transform : null; } }
-		public string tag { get { return m_gameObject.tag; } set { m_gameObject.tag = value; } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 
-		public Component GetComponent(Type type) { return m_gameObject.GetComponent(type); }
 		public T GetComponent<T>() where T : Component { return m_gameObject.GetComponent<T>(); }
-		public Component GetComponent(string type) { return m_gameObject.GetComponent(type); }
-		public T[] GetComponents<T>() where T : Component { return m_gameObject.GetComponents<T>(); }
-		public T GetComponentInChildren<T>() where T : Component { return m_gameObject.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) where T : Component { return m_gameObject.GetComponentsInChildren<T>(includeInactive); }
-
-		public void SendMessage(string methodName, object value = null)
-		{
-			m_gameObject.SendMessage(methodName, value);
-		}
 
 		/// <summary>Enabled for the frame loop: Behaviours by their flag, other components always.</summary>
 		internal virtual bool IsEnabledForMessages { get { return true; } }
@@ -65,7 +55,13 @@ namespace UnityEngine
 		/// <summary>Runs the first step at once; later steps after Update, one frame per yield.</summary>
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
-			return StartCoroutine(routine, null);
+			if (routine == null) return null;
+			if (m_gameObject == null || !m_gameObject.activeInHierarchy)
+			{
+				Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
+				return null;
+			}
+			return Host.StartCoroutine(this, routine);
 		}
 
 		/// <summary>Starts the IEnumerator method of that name (any access, most-derived declaration).</summary>
@@ -77,37 +73,19 @@ namespace UnityEngine
 				{
 					if (m.Name == methodName && m.GetParameters().Length == 0 && typeof(IEnumerator).IsAssignableFrom(m.ReturnType))
 					{
-						return StartCoroutine((IEnumerator)m.Invoke(this, null), methodName);
+						return StartCoroutine((IEnumerator)m.Invoke(this, null));
 					}
 				}
 			}
 			Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
 			return null;
 		}
-
-		private Coroutine StartCoroutine(IEnumerator routine, string methodName)
-		{
-			if (routine == null) return null;
-			if (m_gameObject == null || !m_gameObject.activeInHierarchy)
-			{
-				Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
-				return null;
-			}
-			return Host.StartCoroutine(this, routine, methodName);
-		}
-
-		public void StopCoroutine(string methodName) { Host.StopCoroutines(this, methodName, null); }
-		public void StopCoroutine(IEnumerator routine) { Host.StopCoroutines(this, null, routine); }
-		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.m_done = true; }
-		public void StopAllCoroutines() { Host.StopCoroutines(this, null, null); }
 	}
 
 	/// <summary>A running coroutine; `yield return` it to wait until it ends.</summary>
 	public sealed class Coroutine
 	{
 		internal MonoBehaviour m_owner;
-		internal string m_methodName;
-		internal IEnumerator m_routine;
 		internal Stack<IEnumerator> m_stack = new Stack<IEnumerator>();
 		internal Coroutine m_waitFor;
 		internal int m_lastFrame = -1;
@@ -118,11 +96,7 @@ namespace UnityEngine
 	public sealed class RequireComponent : Attribute
 	{
 		public Type m_Type0;
-		public Type m_Type1;
-		public Type m_Type2;
 
 		public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-		public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
-		public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; m_Type2 = requiredComponent3; }
 	}
 }

@@ -22,8 +22,6 @@ namespace UnityEngine
 	public class MeshFilter : Component
 	{
 		public Mesh sharedMesh;
-		/// <summary>Unity copies the mesh on first access; here it is the same object as sharedMesh.</summary>
-		public Mesh mesh { get { return sharedMesh; } set { sharedMesh = value; } }
 	}
 
 	public class Texture : Object
@@ -34,14 +32,11 @@ namespace UnityEngine
 
 	public class Texture2D : Texture
 	{
-		public Texture2D() { }
-		public Texture2D(int width, int height) { this.width = width; this.height = height; }
 	}
 
 	public static class RenderSettings
 	{
 		public static bool fog { get; set; }
-		public static Color fogColor { get; set; } = Color.gray;
 	}
 
 	public class GUILayoutOption
@@ -61,10 +56,8 @@ namespace UnityEngine
 	public enum CameraClearFlags
 	{
 		Skybox = 1,
-		Color = 2,
 		SolidColor = 2,
 		Depth = 3,
-		Nothing = 4,
 	}
 
 	public class Camera : Behaviour
@@ -101,8 +94,6 @@ namespace UnityEngine
 				return new Rect(m_rect.x * w, m_rect.y * h, m_rect.width * w, m_rect.height * h);
 			}
 		}
-		public float pixelWidth { get { return pixelRect.width; } }
-		public float pixelHeight { get { return pixelRect.height; } }
 		public float aspect
 		{
 			get
@@ -182,8 +173,6 @@ namespace UnityEngine
 
 	public class AudioListener : Behaviour
 	{
-		public static float volume = 1f;
-		public static bool pause;
 	}
 
 	/// <summary>Holds its settings and tracks whether a clip would still be playing; makes no sound.</summary>
@@ -197,8 +186,6 @@ namespace UnityEngine
 		public float panLevel = 1f;
 		public float minDistance = 1f;
 		public float maxDistance = 500f;
-		public bool mute;
-		public bool playOnAwake = true;
 		private AudioClip m_clip;
 		private bool m_playing;
 		private float m_startTime;
@@ -223,11 +210,6 @@ namespace UnityEngine
 			}
 		}
 
-		public float time
-		{
-			get { return m_playing ? Time.realtimeSinceStartup - m_startTime : 0f; }
-		}
-
 		public void Play()
 		{
 			if (m_clip == null) return;
@@ -236,11 +218,9 @@ namespace UnityEngine
 		}
 
 		public void Stop() { m_playing = false; }
-		public void Pause() { m_playing = false; }
 
 		/// <summary>Fire and forget: does not change isPlaying.</summary>
 		public void PlayOneShot(AudioClip clip) { }
-		public void PlayOneShot(AudioClip clip, float volumeScale) { }
 	}
 
 	// ---------------------------------------------------------------- assets
@@ -249,14 +229,10 @@ namespace UnityEngine
 	{
 		/// <summary>No bundles exist here.</summary>
 		public Object Load(string name, Type type) { return null; }
-		public Object Load(string name) { return null; }
-		public void Unload(bool unloadAllLoadedObjects) { }
 	}
 
 	public class AsyncOperation
 	{
-		public bool isDone { get { return true; } }
-		public float progress { get { return 1f; } }
 	}
 
 	// ---------------------------------------------------------------- physics
@@ -266,9 +242,6 @@ namespace UnityEngine
 		public float dynamicFriction = 0.6f;
 		public float staticFriction = 0.6f;
 		public float bounciness;
-
-		public PhysicMaterial() { }
-		public PhysicMaterial(string name) { this.name = name; }
 	}
 
 	public struct Bounds
@@ -276,28 +249,15 @@ namespace UnityEngine
 		public Vector3 center;
 		public Vector3 extents;
 
-		public Bounds(Vector3 center, Vector3 size) { this.center = center; extents = size * 0.5f; }
-
-		public Vector3 size { get { return extents * 2f; } set { extents = value * 0.5f; } }
+		public Vector3 size { get { return extents * 2f; } }
 		public Vector3 min { get { return center - extents; } }
 		public Vector3 max { get { return center + extents; } }
 
-		public void SetMinMax(Vector3 min, Vector3 max)
-		{
-			extents = (max - min) * 0.5f;
-			center = min + extents;
-		}
-		public bool Contains(Vector3 p)
-		{
-			Vector3 a = min, b = max;
-			return p.x >= a.x && p.x <= b.x && p.y >= a.y && p.y <= b.y && p.z >= a.z && p.z <= b.z;
-		}
 		public bool Intersects(Bounds o)
 		{
 			Vector3 a = min, b = max, c = o.min, d = o.max;
 			return a.x <= d.x && b.x >= c.x && a.y <= d.y && b.y >= c.y && a.z <= d.z && b.z >= c.z;
 		}
-		public override string ToString() { return "Center: " + center + ", Extents: " + extents; }
 	}
 
 	/// <summary>Every shape is treated as the world-space axis-aligned box around it.</summary>
@@ -306,7 +266,6 @@ namespace UnityEngine
 		public bool enabled = true;
 		public bool isTrigger;
 		public PhysicMaterial material;
-		public PhysicMaterial sharedMaterial { get { return material; } set { material = value; } }
 
 		/// <summary>The Rigidbody on this object or the nearest ancestor.</summary>
 		public Rigidbody attachedRigidbody
@@ -424,16 +383,12 @@ namespace UnityEngine
 	[Flags]
 	public enum RigidbodyConstraints
 	{
-		None = 0,
 		FreezePositionX = 2,
 		FreezePositionY = 4,
 		FreezePositionZ = 8,
 		FreezeRotationX = 16,
 		FreezeRotationY = 32,
 		FreezeRotationZ = 64,
-		FreezePosition = 14,
-		FreezeRotation = 112,
-		FreezeAll = 126,
 	}
 
 	public enum ForceMode
@@ -447,7 +402,6 @@ namespace UnityEngine
 	public enum CollisionDetectionMode
 	{
 		Discrete = 0,
-		Continuous = 1,
 		ContinuousDynamic = 2,
 	}
 
@@ -461,7 +415,6 @@ namespace UnityEngine
 		public RigidbodyConstraints constraints;
 		public CollisionDetectionMode collisionDetectionMode;
 		public float drag;
-		public float angularDrag = 0.05f;
 		public float mass = 1f;
 		private Vector3 m_velocity;
 		internal Vector3 pendingDeltaV;		// impulses and velocity changes, applied at the next step
@@ -472,16 +425,6 @@ namespace UnityEngine
 		{
 			get { return m_velocity; }
 			set { m_velocity = value; sleeping = false; }
-		}
-
-		public bool freezeRotation
-		{
-			get { return (constraints & RigidbodyConstraints.FreezeRotation) == RigidbodyConstraints.FreezeRotation; }
-			set
-			{
-				if (value) constraints |= RigidbodyConstraints.FreezeRotation;
-				else constraints &= ~RigidbodyConstraints.FreezeRotation;
-			}
 		}
 
 		/// <summary>Forces act at the next physics step, as in Unity; ignored on a kinematic body.</summary>
@@ -497,42 +440,25 @@ namespace UnityEngine
 			}
 			sleeping = false;
 		}
-		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
 		public void AddForce(float x, float y, float z, ForceMode mode) { AddForce(new Vector3(x, y, z), mode); }
-		public void AddForce(float x, float y, float z) { AddForce(new Vector3(x, y, z), ForceMode.Force); }
 
 		public void WakeUp() { sleeping = false; }
-		public void Sleep() { sleeping = true; m_velocity = Vector3.zero; pendingDeltaV = Vector3.zero; pendingAccel = Vector3.zero; }
-		public bool IsSleeping() { return sleeping; }
 	}
 
 	public struct RaycastHit
 	{
 		internal Vector3 m_point;
-		internal Vector3 m_normal;
-		internal float m_distance;
 		internal Collider m_collider;
 
-		public Vector3 point { get { return m_point; } set { m_point = value; } }
-		public Vector3 normal { get { return m_normal; } set { m_normal = value; } }
-		public float distance { get { return m_distance; } set { m_distance = value; } }
+		public Vector3 point { get { return m_point; } }
 		public Collider collider { get { return m_collider; } }
-		public Transform transform { get { return m_collider != null ? m_collider.transform : null; } }
-		public Rigidbody rigidbody { get { return m_collider != null ? m_collider.attachedRigidbody : null; } }
 	}
 
 	public struct ContactPoint
 	{
 		internal Vector3 m_point;
-		internal Vector3 m_normal;
-		internal Collider m_this;
-		internal Collider m_other;
 
 		public Vector3 point { get { return m_point; } }
-		/// <summary>Points from the other collider towards this one.</summary>
-		public Vector3 normal { get { return m_normal; } }
-		public Collider thisCollider { get { return m_this; } }
-		public Collider otherCollider { get { return m_other; } }
 	}
 
 	/// <summary>What OnCollisionEnter/Stay/Exit receive: the other collider and where they touch.</summary>
@@ -541,15 +467,11 @@ namespace UnityEngine
 		internal Collider m_collider;
 		internal Rigidbody m_rigidbody;
 		internal ContactPoint[] m_contacts = new ContactPoint[0];
-		internal Vector3 m_relativeVelocity;
 
 		public Collider collider { get { return m_collider; } }
-		public Rigidbody rigidbody { get { return m_rigidbody; } }
 		/// <summary>The other Rigidbody's object if it has one, else the other collider's object (as in Unity).</summary>
 		public GameObject gameObject { get { return m_rigidbody != null ? m_rigidbody.gameObject : m_collider.gameObject; } }
-		public Transform transform { get { return gameObject.transform; } }
 		public ContactPoint[] contacts { get { return m_contacts; } }
-		public Vector3 relativeVelocity { get { return m_relativeVelocity; } }
 	}
 
 	/// <summary>Walks the live scene (Host.Roots) for components of a type on active objects.</summary>
@@ -576,8 +498,6 @@ namespace UnityEngine
 	/// <summary>A plain physics stand-in (no PhysX): shapes are world axis-aligned boxes.</summary>
 	public static class Physics
 	{
-		public const int DefaultRaycastLayers = ~(1 << 2);
-		public const int AllLayers = -1;
 		public const float DefaultFriction = 0.6f;
 		/// <summary>Shapes closer than this count as touching.</summary>
 		private const float ContactSkin = 1e-3f;
@@ -597,34 +517,6 @@ namespace UnityEngine
 			if (ignore) s_ignored.Add(p);
 			else s_ignored.Remove(p);
 		}
-		public static bool GetIgnoreCollision(Collider collider1, Collider collider2)
-		{
-			return s_ignored.Contains(new Pair(collider1, collider2));
-		}
-
-		public static bool Raycast(Vector3 origin, Vector3 direction)
-		{
-			RaycastHit hit;
-			return Raycast(origin, direction, out hit, float.PositiveInfinity, DefaultRaycastLayers);
-		}
-		public static bool Raycast(Vector3 origin, Vector3 direction, float distance)
-		{
-			RaycastHit hit;
-			return Raycast(origin, direction, out hit, distance, DefaultRaycastLayers);
-		}
-		public static bool Raycast(Vector3 origin, Vector3 direction, float distance, int layerMask)
-		{
-			RaycastHit hit;
-			return Raycast(origin, direction, out hit, distance, layerMask);
-		}
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo)
-		{
-			return Raycast(origin, direction, out hitInfo, float.PositiveInfinity, DefaultRaycastLayers);
-		}
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance)
-		{
-			return Raycast(origin, direction, out hitInfo, distance, DefaultRaycastLayers);
-		}
 
 		/// <summary>The nearest enabled, solid (non-trigger) collider on an active object whose layer is in layerMask.
 		/// As in Unity, a collider the ray starts inside is not hit.</summary>
@@ -639,13 +531,10 @@ namespace UnityEngine
 				if (c.isTrigger || (layerMask & (1 << c.gameObject.layer)) == 0) continue;
 				Bounds b = c.bounds;
 				float t;
-				Vector3 n;
-				if (RayBox(origin, dir, b.min, b.max, out t, out n) && t <= best) {
+				if (RayBox(origin, dir, b.min, b.max, out t) && t <= best) {
 					best = t;
 					found = true;
 					hitInfo.m_point = origin + dir * t;
-					hitInfo.m_normal = n;
-					hitInfo.m_distance = t;
 					hitInfo.m_collider = c;
 				}
 			}
@@ -653,10 +542,9 @@ namespace UnityEngine
 		}
 
 		// Slab test; false when the origin is inside the box or the box is behind.
-		private static bool RayBox(Vector3 o, Vector3 d, Vector3 lo, Vector3 hi, out float tHit, out Vector3 normal)
+		private static bool RayBox(Vector3 o, Vector3 d, Vector3 lo, Vector3 hi, out float tHit)
 		{
 			tHit = 0f;
-			normal = Vector3.zero;
 			float tmin = float.NegativeInfinity, tmax = float.PositiveInfinity;
 			int axis = -1;
 			for (int i = 0; i < 3; i++) {
@@ -672,7 +560,6 @@ namespace UnityEngine
 			}
 			if (axis < 0 || tmin < 0f || tmax < 0f) return false;
 			tHit = tmin;
-			normal[axis] = d[axis] > 0f ? -1f : 1f;
 			return true;
 		}
 
@@ -885,27 +772,22 @@ namespace UnityEngine
 		private static void Queue(List<Action> calls, Contact c, string stage)
 		{
 			Rigidbody ra = c.a.attachedRigidbody, rb = c.b.attachedRigidbody;
-			Vector3 va = ra != null ? ra.velocity : Vector3.zero, vb = rb != null ? rb.velocity : Vector3.zero;
 			if (c.trigger) {
 				QueueTo(calls, c.a, ra, "OnTrigger" + stage, c.b);
 				QueueTo(calls, c.b, rb, "OnTrigger" + stage, c.a);
 			} else {
-				QueueTo(calls, c.a, ra, "OnCollision" + stage, MakeCollision(c.a, c.b, rb, c.point, c.normal, va - vb));
-				QueueTo(calls, c.b, rb, "OnCollision" + stage, MakeCollision(c.b, c.a, ra, c.point, -c.normal, vb - va));
+				QueueTo(calls, c.a, ra, "OnCollision" + stage, MakeCollision(c.b, rb, c.point));
+				QueueTo(calls, c.b, rb, "OnCollision" + stage, MakeCollision(c.a, ra, c.point));
 			}
 		}
 
-		private static Collision MakeCollision(Collider self, Collider other, Rigidbody otherBody, Vector3 point, Vector3 normal, Vector3 rel)
+		private static Collision MakeCollision(Collider other, Rigidbody otherBody, Vector3 point)
 		{
 			Collision col = new Collision();
 			col.m_collider = other;
 			col.m_rigidbody = otherBody;
-			col.m_relativeVelocity = rel;
 			ContactPoint cp = new ContactPoint();
 			cp.m_point = point;
-			cp.m_normal = normal;
-			cp.m_this = self;
-			cp.m_other = other;
 			col.m_contacts = new ContactPoint[] { cp };
 			return col;
 		}

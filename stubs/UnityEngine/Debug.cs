@@ -20,7 +20,6 @@ namespace UnityEngine
 		public static void LogError(object message) { Console.Error.WriteLine(Text(message)); }
 		public static void LogError(object message, Object context) { LogError(message); }
 		public static void LogException(Exception exception) { Console.Error.WriteLine(exception == null ? "Null" : exception.ToString()); }
-		public static void LogException(Exception exception, Object context) { LogException(exception); }
 
 		/// <summary>Pauses the editor in Unity; nothing to pause here.</summary>
 		public static void Break() { }

@@ -17,13 +17,7 @@ namespace UnityEngine
 		public int layer { get; set; }
 		public string tag { get; set; }
 
-		public GameObject() : this("New Game Object", false) { }
 		public GameObject(string name) : this(name, false) { }
-
-		public GameObject(string name, params Type[] components) : this(name, false)
-		{
-			foreach (Type t in components) AddComponent(t);
-		}
 
 		/// <summary>An asset GameObject (a prefab loaded by Resources) is not in the scene.</summary>
 		internal GameObject(string name, bool asset)
@@ -102,10 +96,7 @@ namespace UnityEngine
 			}
 			foreach (RequireComponent rc in componentType.GetCustomAttributes(typeof(RequireComponent), true))
 			{
-				foreach (Type req in new Type[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-				{
-					if (req != null && GetComponent(req) == null) AddComponent(req);
-				}
+				if (GetComponent(rc.m_Type0) == null) AddComponent(rc.m_Type0);
 			}
 			Component c = CreateComponent(componentType);
 			if (c == null) return null;
@@ -173,11 +164,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		public Component[] GetComponents(Type type)
-		{
-			return m_components.FindAll(c => type.IsInstanceOfType(c)).ToArray();
-		}
-
 		public T[] GetComponents<T>() where T : Component
 		{
 			List<T> list = new List<T>();
@@ -186,12 +172,6 @@ namespace UnityEngine
 				if (c is T) list.Add((T)c);
 			}
 			return list.ToArray();
-		}
-
-		public T GetComponentInChildren<T>() where T : Component
-		{
-			T[] all = GetComponentsInChildren<T>(false);
-			return all.Length > 0 ? all[0] : null;
 		}
 
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) where T : Component

@@ -279,7 +279,7 @@ namespace UnityEngine
 				GameObject g = comp.m_gameObject;
 				if (comp.m_awoken && comp.IsEnabledForMessages && g.activeInHierarchy) Messages.Send(comp, "OnDisable");
 				if (comp.m_awoken) Messages.Send(comp, "OnDestroy");
-				StopCoroutines(comp as MonoBehaviour, null, null);
+				StopCoroutines(comp as MonoBehaviour);
 				g.m_components.Remove(comp);
 				comp.m_destroyed = true;
 			}
@@ -291,12 +291,10 @@ namespace UnityEngine
 
 		// ---- coroutines ----
 
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			Coroutine co = new Coroutine();
 			co.m_owner = owner;
-			co.m_methodName = methodName;
-			co.m_routine = routine;
 			co.m_stack.Push(routine);
 			s_coroutines.Add(co);
 			Step(co);
@@ -377,16 +375,13 @@ namespace UnityEngine
 			s_coroutines.RemoveAll(c => c.m_done);
 		}
 
-		/// <summary>Stops the owner's coroutines: all, or those started by that method name, or that routine.</summary>
-		internal static void StopCoroutines(MonoBehaviour owner, string methodName, IEnumerator routine)
+		/// <summary>Stops the owner's coroutines.</summary>
+		internal static void StopCoroutines(MonoBehaviour owner)
 		{
 			if (ReferenceEquals(owner, null)) return;
 			foreach (Coroutine co in s_coroutines)
 			{
-				if (!ReferenceEquals(co.m_owner, owner)) continue;
-				if (methodName != null && co.m_methodName != methodName) continue;
-				if (routine != null && !ReferenceEquals(co.m_routine, routine)) continue;
-				co.m_done = true;
+				if (ReferenceEquals(co.m_owner, owner)) co.m_done = true;
 			}
 		}
 

@@ -16,17 +16,9 @@ namespace UnityEngine
 	/// <summary>Unity's key numbers (a subset).</summary>
 	public enum KeyCode
 	{
-		None = 0,
-		Backspace = 8,
-		Tab = 9,
 		Return = 13,
 		Escape = 27,
 		Space = 32,
-		UpArrow = 273,
-		DownArrow = 274,
-		RightArrow = 275,
-		LeftArrow = 276,
-		Menu = 319,
 	}
 
 	public struct Touch
@@ -35,15 +27,12 @@ namespace UnityEngine
 		internal TouchPhase m_phase;
 		internal Vector2 m_position;
 		internal Vector2 m_deltaPosition;
-		internal float m_deltaTime;
 
 		public int fingerId { get { return m_fingerId; } }
 		public TouchPhase phase { get { return m_phase; } }
 		/// <summary>Screen pixels, origin bottom-left.</summary>
 		public Vector2 position { get { return m_position; } }
 		public Vector2 deltaPosition { get { return m_deltaPosition; } }
-		public float deltaTime { get { return m_deltaTime; } }
-		public int tapCount { get { return 1; } }
 	}
 
 	/// <summary>Device motion: nothing moves here, every value is zero (attitude is the identity).</summary>
@@ -63,7 +52,6 @@ namespace UnityEngine
 		private static readonly List<List<Touch>> s_touchQueue = new List<List<Touch>>();
 		private static readonly List<List<KeyValuePair<KeyCode, bool>>> s_keyQueue = new List<List<KeyValuePair<KeyCode, bool>>>();
 		private static readonly Dictionary<int, Vector2> s_lastPosition = new Dictionary<int, Vector2>();
-		private static readonly HashSet<KeyCode> s_held = new HashSet<KeyCode>();
 		private static readonly HashSet<KeyCode> s_down = new HashSet<KeyCode>();
 		private static readonly HashSet<KeyCode> s_up = new HashSet<KeyCode>();
 		private static readonly Gyroscope s_gyro = new Gyroscope();
@@ -73,7 +61,6 @@ namespace UnityEngine
 		public static Touch GetTouch(int index) { return s_touches[index]; }
 		public static Touch[] touches { get { return (Touch[])s_touches.Clone(); } }
 
-		public static bool GetKey(KeyCode key) { return s_held.Contains(key) || s_down.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return s_down.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return s_up.Contains(key); }
 
@@ -123,7 +110,6 @@ namespace UnityEngine
 					Touch t = batch[i];
 					Vector2 last;
 					if (t.m_phase != TouchPhase.Began && s_lastPosition.TryGetValue(t.m_fingerId, out last)) t.m_deltaPosition = t.m_position - last;
-					t.m_deltaTime = Time.unscaledDeltaTime;
 					if (t.m_phase == TouchPhase.Ended || t.m_phase == TouchPhase.Canceled) s_lastPosition.Remove(t.m_fingerId);
 					else s_lastPosition[t.m_fingerId] = t.m_position;
 					batch[i] = t;
@@ -136,21 +122,13 @@ namespace UnityEngine
 				s_keyQueue.RemoveAt(0);
 				foreach (KeyValuePair<KeyCode, bool> k in batch)
 				{
-					if (k.Value)
-					{
-						s_down.Add(k.Key);
-						s_held.Add(k.Key);
-					}
-					else
-					{
-						s_up.Add(k.Key);
-						s_held.Remove(k.Key);
-					}
+					if (k.Value) s_down.Add(k.Key);
+					else s_up.Add(k.Key);
 				}
 			}
 		}
 
-		/// <summary>Clears what this frame saw (held keys stay held).</summary>
+		/// <summary>Clears what this frame saw.</summary>
 		internal static void EndFrame()
 		{
 			s_touches = new Touch[0];
@@ -164,7 +142,6 @@ namespace UnityEngine
 			s_touchQueue.Clear();
 			s_keyQueue.Clear();
 			s_lastPosition.Clear();
-			s_held.Clear();
 		}
 	}
 }

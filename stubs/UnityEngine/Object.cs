@@ -62,10 +62,6 @@ namespace UnityEngine
 			Host.QueueDestroy(obj);
 		}
 
-		public static void DontDestroyOnLoad(Object target)
-		{
-		}
-
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
 			return Clone(original, true, position, rotation);

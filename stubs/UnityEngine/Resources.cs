@@ -15,8 +15,6 @@ namespace UnityEngine
 	{
 		private byte[] m_bytes = new byte[0];
 
-		public TextAsset() { }
-		public TextAsset(string text) { m_bytes = Encoding.UTF8.GetBytes(text ?? ""); }
 		internal TextAsset(byte[] bytes) { m_bytes = bytes; }
 
 		public byte[] bytes { get { return m_bytes; } }
@@ -30,8 +28,6 @@ namespace UnityEngine
 				return Encoding.UTF8.GetString(m_bytes, skip, m_bytes.Length - skip);
 			}
 		}
-
-		public override string ToString() { return text; }
 	}
 
 	public static class Resources

@@ -5,17 +5,6 @@ namespace UnityEngine
 {
 	public class ScriptableObject : Object
 	{
-		public static ScriptableObject CreateInstance(string className)
-		{
-			Type t = Host.FindType(className, typeof(ScriptableObject));
-			if (t == null)
-			{
-				Debug.LogError("ScriptableObject.CreateInstance: class '" + className + "' doesn't exist!");
-				return null;
-			}
-			return CreateInstance(t);
-		}
-
 		/// <summary>Creates it (any-access constructor), then sends Awake and OnEnable as Unity does.</summary>
 		public static ScriptableObject CreateInstance(Type type)
 		{
