@@ -114,9 +114,9 @@ public static class Program
 
 	static bool Visible(GameObject go)
 	{
-		MenuSprite menu = go.GetComponent<MenuSprite>();
+		Sprite sprite = go.GetComponent<Sprite>();
 		Renderer r = go.GetComponent<Renderer>();
-		return go.activeSelf && (menu == null || menu.IsVisible()) && (r == null || r.enabled);
+		return go.activeSelf && (sprite == null || sprite.IsVisible()) && (r == null || r.enabled);
 	}
 
 	/// <summary>The text a label (UILabel, SysFontText) shows, if any.</summary>
