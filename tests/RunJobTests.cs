@@ -287,6 +287,35 @@ public class RunJobTests
 	}
 
 	/// <summary>
+	/// The gimmicks' two death causes (Character's "gimmick_2020" and "gimmick_2030"), met by
+	/// holding the cat at one wall and paying every continue (1000 money) until they come: the lion
+	/// (layout 120003, levels 4-7) chases the cat along x and eats it at the right wall (Eaten); the
+	/// cat ball (layout 120002, levels 3-7) rolls left from x -2.56, so it catches the cat held at
+	/// the left wall (Involved). The dump shows the cat held by the gimmick; No on the panel goes to
+	/// Result, which reports the cause's achievement, 22 or 23 (the img_0N it shows on img_00 is a
+	/// sprite name, not in the dump).
+	/// </summary>
+	[Fact]
+	public void DeathCausesTheLionEatsTheCatBallInvolvesUpToResult()
+	{
+		var causes = new[] { new { x = 640, died = 115, panel = 117, gimmick = "gimmickLion", cause = 22, other = 23 },
+			new { x = 0, died = 128, panel = 131, gimmick = "gimmickCatBall", cause = 23, other = 22 } };
+		Run[] runs = causes.AsParallel().AsOrdered().Select(c => {
+			string steer = "swipe 320 150 " + c.x + " 150 8\nframes 30\n", block = steer + "tap button_yes\nframes 5\ntap button_yes\n";
+			return new Run(ToMenu + Play + Times(c.died - 1, block) + steer + "dump\ntap button_yes\nframes 5\ntap button_yes\n"
+				+ Times(c.panel - c.died - 1, block) + steer + "dump\ntap button_no\nframes 300\ndump\nquit\n", Saves(money: 1000));
+		}).ToArray();
+		for (int i = 0; i < causes.Length; i++) {
+			Run r = runs[i];
+			Assert.Matches(new Regex(@"^( *)" + causes[i].gimmick + @" .*\n(\1 .*\n)*\1 +cat_large ", RegexOptions.Multiline), r.Out.Split("UI Root (")[1]);
+			Assert.True(r.Dumps[1].Continue && r.Dumps[2].Result);
+			Assert.Equal(1, r.Count("PlayGameServices.unlockAchievement(achievement_" + causes[i].cause + ")"));
+			Assert.Equal(0, r.Count("PlayGameServices.unlockAchievement(achievement_" + causes[i].other + ")"));
+			Assert.NotEqual(0, r.Save("AchievementData.bin").GetProperty("clearFlags").GetInt32() & 1 << causes[i].cause - 1);
+		}
+	}
+
+	/// <summary>
 	/// J30: the app suspended in a run writes the system and character saves and the run pauses;
 	/// back in front the pause panel waits, and its resume plays on.
 	/// </summary>
