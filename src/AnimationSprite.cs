@@ -283,8 +283,7 @@ public class AnimationSprite : Sprite3D
      ***************************************************************************/
 	public bool PlayAnimation( string animationName, bool restart = false )
     {
-        // A null name clears the current animation and counts as success, although a loaded
-        // animation returns false at the end.
+        // A null name clears the current animation and counts as success.
         if (animationName == null)
         {
             if (f_animation != null)
@@ -319,9 +318,9 @@ public class AnimationSprite : Sprite3D
                 bool draw_bounding_box = f_animation.DrawBoundingBox;
                 bool draw_bounding_parts = f_animation.DrawBoundingParts;
                 bool play_at_start = f_animation.PlayAtStart;
-                // With restart the existing child is kept and only rewound; otherwise it is
-                // destroyed and a fresh one is cloned from the prefab.
-                if (restart == false)
+                // With restart the existing child of the same animation is kept and only rewound;
+                // otherwise it is destroyed and a fresh one is cloned from the prefab.
+                if (restart == false || f_object.name != animationName)
                 {
                     Destroy(f_object);
                     f_object = Instantiate(prefab, transform.localPosition, transform.rotation) as GameObject;
@@ -343,6 +342,7 @@ public class AnimationSprite : Sprite3D
                 // Zero is clamped up to the start frame by SetCurrentFrame.
                 SetCurrentFrame(0f);
             }
+            return (true);
         }
         else
         {
@@ -362,6 +362,10 @@ public class AnimationSprite : Sprite3D
      ***************************************************************************/
     public bool ReplaceAnimation(string animationName, bool restart = false)
     {
+        if (f_animation == null)
+        {
+            return (PlayAnimation(animationName, restart));
+        }
         if (f_animation != null)
         {
             if (animationName == null)
@@ -372,7 +376,12 @@ public class AnimationSprite : Sprite3D
 
             // クローン元のAnimationを取得
             GameObject prefab   = pdb.GetAnimation(animationName);
-            // The prefab lookup is used without a null check here, unlike in PlayAnimation.
+            // A missing prefab is reported as in PlayAnimation.
+            if (prefab == null)
+            {
+                Debug.LogWarning("Warning don't load prefab name:" + animationName);
+                return (false);
+            }
             SsSprite srcAnim    = prefab.GetComponent("SsSprite") as SsSprite;
             SsAnimation src     = srcAnim.Animation;
 
@@ -536,10 +545,10 @@ public class AnimationSprite : Sprite3D
         Vector3 scale = GetGlobalScale();
 	    SsPart part = GetAnimationPart("hittest 1");
 	    SsPartRes PartRes = part._res;
-	    // Left plus Right of the picture area is taken as the width before scaling; Top plus
-	    // Bottom likewise as height.
-	    float sx = (PartRes.PicArea.Left + PartRes.PicArea.Right) * scale.x;
-	    float sy = (PartRes.PicArea.Top + PartRes.PicArea.Bottom) * scale.y;
+	    // Right minus Left of the picture area is taken as the width before scaling; Bottom minus
+	    // Top likewise as height.
+	    float sx = (PartRes.PicArea.Right - PartRes.PicArea.Left) * scale.x;
+	    float sy = (PartRes.PicArea.Bottom - PartRes.PicArea.Top) * scale.y;
 	    float ox = PartRes.OriginX;
 	    float oy = PartRes.OriginY;
 	    int frameno = (int) GetCurrentFrame();
@@ -571,9 +580,13 @@ public class AnimationSprite : Sprite3D
         Vector3 eulerAngles = GetGlobalRotation();
         Vector3 scale = GetGlobalScale();
 	    SsPart part = GetAnimationPart("hittest 1");
+	    if (part == null)
+	    {
+	        return (false);
+	    }
 	    SsPartRes PartRes = part._res;
-	    float sx = (PartRes.PicArea.Left + PartRes.PicArea.Right) * scale.x;
-	    float sy = (PartRes.PicArea.Top + PartRes.PicArea.Bottom) * scale.y;
+	    float sx = (PartRes.PicArea.Right - PartRes.PicArea.Left) * scale.x;
+	    float sy = (PartRes.PicArea.Bottom - PartRes.PicArea.Top) * scale.y;
 	    float ox = PartRes.OriginX;
 	    float oy = PartRes.OriginY;
 	    int frameno = (int) GetCurrentFrame();
@@ -705,8 +718,12 @@ public class AnimationSprite : Sprite3D
 	}
 	public override bool IsVisible()
 	{
-		// Reads this object's renderer, while SetVisible toggles the animation's renderer, so the
-		// two can disagree.
+		// Reads the animation's renderer that SetVisible toggles, falling back to this object's
+		// renderer when there is none.
+        if (f_animation != null && f_animation.renderer != null)
+        {
+            return (f_animation.renderer.enabled);
+        }
 		return (base.renderer.enabled);
 	}
 	public PlayType GetPlayType()
