@@ -27,6 +27,6 @@ public class BoundingBox {
         float sin = Mathf.Sin(angle * Mathf.PI / 180) * sub;
         float cos = Mathf.Cos(angle * Mathf.PI / 180) * sub;
         // Example: angle 0, height 6 gives (0,3).
-        return new Vector(sin, cos, 0);
+        return new Vector(-sin, cos, 0);
     }
 }
