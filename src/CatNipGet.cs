@@ -185,6 +185,10 @@ public class CatNipGet : Task
 			// Every character is shown again, including ones never caught during the roll.
 			for (int i = 0; i < a; ++i)
 			{
+				if (Work.characterGroup.GetCharacter(i) == null)
+				{
+					continue;
+				}
 				Work.characterGroup.GetCharacter(i).Show();
 				if (i == 0){
 					//特別に猫を前進させてみる
