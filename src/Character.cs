@@ -515,10 +515,10 @@ public class Character : Task {
 									// 0–99 and the ranges below yield 4–5, 7–8 and 1–2 cats.
 									int boxCatBonus = Random.Range(0, 100);
 
-									if (boundaryCountM<boxCatBonus) {
+									if (differenceProbabilityS<=boxCatBonus && boxCatBonus<differenceProbabilityS+boundaryCountM) {
 										//数が多い時
 										catBoxValue = Random.Range(4, 6);
-									}else if(boundaryCountM+boundaryCountL<boxCatBonus){
+									}else if(differenceProbabilityS+boundaryCountM<=boxCatBonus){
 										//数がちょうどよいとき
 										catBoxValue = Random.Range(7, 9);
 									}else{

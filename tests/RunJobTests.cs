@@ -135,7 +135,7 @@ public class RunJobTests
 	[Fact]
 	public void SwipesSteerReleaseJumpsAndTheRunEndsInTheRiver()
 	{
-		Run r = new Run(ToMenu + Play + "dump\nswipe 320 300 420 300 5\nframes 3\ndump\nswipe 420 300 320 300 5\nframes 300\ndump\n"
+		Run r = new Run(ToMenu + Play + "dump\nswipe 320 300 420 300 5\nframes 3\ndump\nswipe 420 300 320 300 5\nframes 465\ndump\n"
 			+ "swipe 320 300 100 300 10\n" + Times(20, "frames 30\ntap button_no\n") + "dump\ntap button_m_home\nframes 200\ndump\nquit\n", Saves());
 		Dump start = r.Dumps[0], swiped = r.Dumps[1], later = r.Dumps[2];
 		float[] cat0 = start.Position("cat_large"), cat1 = swiped.Position("cat_large");
