@@ -97,7 +97,7 @@ public class CharacterGroup : Task
                 {
                     character.Change(characterId);
                     character.Enable();
-                    f_charactersPool.RemoveAt(0);
+                    f_charactersPool.Remove(character);
                     f_characters.Add(character);
                     UpdatePositionDestination();
                     return character;
