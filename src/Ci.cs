@@ -1126,7 +1126,7 @@ public class Ci : Task
 		Work.randomGimmickInfoList = new List<RandomGimmickInfo>();
 		
 		RandomGimmickInfo work = null;
-		for(int i = 2; i < sheet.GetRowMax(ExcelSheetNames[(int)ExcelSheetType.GimmickAndGround]); i ++)
+		for(int i = 2; i < sheet.GetRowMax(ExcelSheetNames[(int)ExcelSheetType.RandomGimmick]); i ++)
 		{
 			work = new RandomGimmickInfo();
 			
