@@ -823,7 +823,7 @@ public class Customize : Task {
                                 if (!f_characterInfos[i].acquisition)
                                 {
                                     f_characterInfos[i].acquisition = true;
-                                    CharacterDataEntity dataEntity = Work.GetCharacterDataEntity(f_characterInfos[i].id);
+                                    CharacterDataEntity dataEntity = GetOrAddCharacterDataEntity(f_characterInfos[i].id);
                                     dataEntity.acquisition = true;
 
                                     AddSuccessInfo(f_characterInfos[i], f_selectType, i, SuccessType.Unlock);
@@ -853,7 +853,7 @@ public class Customize : Task {
                                     if (!f_characterInfos[i].acquisition)
                                     {
                                         f_characterInfos[i].acquisition = true;
-                                        CharacterDataEntity dataEntity = Work.GetCharacterDataEntity(f_characterInfos[i].id);
+                                        CharacterDataEntity dataEntity = GetOrAddCharacterDataEntity(f_characterInfos[i].id);
                                         dataEntity.acquisition = true;
 
                                         AddSuccessInfo(f_characterInfos[i], f_selectType, i, SuccessType.Unlock);
@@ -878,7 +878,7 @@ public class Customize : Task {
                                     if (unlockedCount == ConstParams.NUM_CHARACTERS_IN_ONE_TYPE)
                                     {
                                         CharacterTypeParams typeParam = Work.GetCharacterTypeParams(param.type, Work.GetCharacterLevel(param.type));
-                                        CharacterDataEntity dataEntity = Work.GetCharacterDataEntity(typeParam.unlockId);
+                                        CharacterDataEntity dataEntity = GetOrAddCharacterDataEntity(typeParam.unlockId);
                                         dataEntity.acquisition = true;
 
                                         CharacterInfo info = new CharacterInfo();
@@ -1985,6 +1985,18 @@ public class Customize : Task {
         info.catNo = catNo;
 
         f_successInfos.AddLast(info);
+    }
+
+    private CharacterDataEntity GetOrAddCharacterDataEntity(string id)
+    {
+        CharacterDataEntity dataEntity = Work.GetCharacterDataEntity(id);
+        if (dataEntity == null)
+        {
+            dataEntity = new CharacterDataEntity();
+            dataEntity.id = id;
+            Work.characterData.characterDataList.Add(dataEntity);
+        }
+        return dataEntity;
     }
 
     /// <summary>

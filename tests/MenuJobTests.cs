@@ -123,16 +123,21 @@ public class MenuJobTests
 	[Fact]
 	public void CustomizeLevelUpTakesCoinsAndUnlocksTheNextCat()
 	{
-		// Level 2 costs 200 coins and level 3 300, which unlocks "001"; 500 to start with.
-		string data = PlayerRun.NewDataDir();
-		string levelUp = "tap button_l_lvup\nframes 30\ntap button_yes\nframes 60\ntap button_ok\nframes 30\n";
-		List<string> dumps = Dumps(Play(Customize + levelUp + levelUp + "dump\n", data));
-		Assert.Equal("しろまるが仲間になりました！", TextOf(Under(dumps[0], "menu_dialog_00"), "text_00"));
-		Assert.Equal("Lv.3", TextOf(dumps[0], "text_01"));
-		Assert.Equal(0, Save(data, "SystemData.bin").GetProperty("numCoins").GetInt32());
-		JsonElement chara = Save(data, "CharaData.bin");
-		Assert.Equal(3, chara.GetProperty("characterLevelList")[0].GetProperty("level").GetInt32());
-		Assert.True(chara.GetProperty("characterDataList")[1].GetProperty("acquisition").GetBoolean());
+		// Level 2 costs 200 coins and level 3 300, which unlocks "001"; 500 to start with. The
+		// second save was written before "001" had a record of its own.
+		string older = PlayerRun.NewDataDir();
+		File.WriteAllText(Path.Combine(older, "CharaData.bin"), "{\"useChatacterId\":\"000\",\"characterDataList\":[{\"id\":\"000\",\"acquisition\":true}],"
+			+ "\"characterLevelList\":[{\"type\":0,\"level\":1}]}");
+		foreach (string data in new[] { PlayerRun.NewDataDir(), older }) {
+			string levelUp = "tap button_l_lvup\nframes 30\ntap button_yes\nframes 60\ntap button_ok\nframes 30\n";
+			List<string> dumps = Dumps(Play(Customize + levelUp + levelUp + "dump\n", data));
+			Assert.Equal("しろまるが仲間になりました！", TextOf(Under(dumps[0], "menu_dialog_00"), "text_00"));
+			Assert.Equal("Lv.3", TextOf(dumps[0], "text_01"));
+			Assert.Equal(0, Save(data, "SystemData.bin").GetProperty("numCoins").GetInt32());
+			JsonElement chara = Save(data, "CharaData.bin");
+			Assert.Equal(3, chara.GetProperty("characterLevelList")[0].GetProperty("level").GetInt32());
+			Assert.True(chara.GetProperty("characterDataList")[1].GetProperty("acquisition").GetBoolean());
+		}
 	}
 
 	[Fact]
