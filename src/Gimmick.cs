@@ -109,8 +109,8 @@ public class Gimmick : Task {
         if(gameObject.active) {
             // コライダーの有効状態変更
             if(CheckColliderEnabled()) {
-                // f_colliderEnabled starts true, so the first disable after creation matches the
-                // explicit DisableCollider call in _Create.
+                // _Create clears f_colliderEnabled together with its explicit DisableCollider call,
+                // so the flag matches the colliders after creation.
                 if(!f_colliderEnabled) {
                     f_colliderEnabled = true;
                     EnableCollider();
@@ -161,10 +161,9 @@ public class Gimmick : Task {
                     }
 
                     GimmickParams.GimmickInfo gimmickInfo = Work.gimmickParams.GetGimmickInfo(f_gimmickType);
-                    // This reads tutorialFlag before the null check below, so a missing info entry
-                    // fails here first.
-                    CheckFirstEntry(gimmickInfo.tutorialFlag);
+                    // tutorialFlag is read only after the null check below.
                     if(gimmickInfo != null) {
+                        CheckFirstEntry(gimmickInfo.tutorialFlag);
                         string fileName = gimmickInfo.fileName;
     
                         f_models[MODEL_GIMMICK].name = fileName;
@@ -234,6 +233,7 @@ public class Gimmick : Task {
                         // New colliders start off; OnLateUpdate turns them on once the gimmick
                         // enters the collision range.
                         DisableCollider();
+                        f_colliderEnabled = false;
     
                     } else {
                         SetPhase(PHASE_IDLE);
