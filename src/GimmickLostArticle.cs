@@ -119,10 +119,10 @@ public class GimmickLostArticle : Gimmick {
 		//プレイヤーとの距離とずれ幅から移動量を求める.
 		Vector3 charPos = f_mainCharacter.GetGlobalPosition();
 		Vector3 gimmickPos = f_models[0].GetGlobalPosition();
-		float distance = Utility.Abs(gimmickPos.z - (charPos.z+1.0f));
+		float distance = Mathf.Max(Utility.Abs(gimmickPos.z - (charPos.z+1.0f)), 1.0f);
 		// Steps per frame are the x and y gaps divided by the z gap, so both close at the same
-		// rate z does. Example: 2 units sideways with 4 units to go gives 0.5 per frame. A z gap
-		// of zero makes the division produce infinity or NaN.
+		// rate z does. Example: 2 units sideways with 4 units to go gives 0.5 per frame. The z
+		// gap is floored at one unit so a step never exceeds the remaining x or y gap.
 		float xMoveRate = Utility.Abs(charPos.x - gimmickPos.x) / distance * (charPos.x > gimmickPos.x ? 1.0f : -1.0f);
 		float yMoveRate = Utility.Abs(charPos.y+0.1f - gimmickPos.y) / distance * (charPos.y > gimmickPos.y ? 1.0f : -1.0f);
 		// Forward speed is a fixed 0.8 per frame toward the player, whatever the distance.
