@@ -558,10 +558,10 @@ public class Map : Task {
 					// Each new entry gets a fresh parent group number, and the coin counters below
 					// are filed under it so collectibles of different entries never mix.
 					f_gimmickParentGroup++;	// 親グループの更新
-					// Group infos are trimmed from the front once the parent group number reaches
-					// 10, so about ten recent entries keep their coin counters alive; RemoveFirst
-					// throws if the list is already empty.
-					if( f_gimmickParentGroup >= 10 ) this.f_groupInfos.RemoveFirst();
+					// Once the parent group number reaches 10, the group info of the entry ten
+					// numbers back is dropped, so about ten recent entries keep their coin counters
+					// alive.
+					if( f_gimmickParentGroup >= 10 ) RemoveGroupInfo( f_gimmickParentGroup - 10 );
 					// エントリーから生成
 					string gimmickLayoutId = string.Empty;
 					for(int index=0; index<f_gimmickEntryInfo.gimmickIds.Count; index++)
