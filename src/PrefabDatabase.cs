@@ -963,6 +963,10 @@ public class PrefabDatabase : MonoBehaviour
                 sb.Append(str[i]);
             }
         }
+        if (sb.Length > 0)
+        {
+            ti.textLines.Add(sb.ToString());
+        }
 
         this.f_texts.Add(ti);
     }
