@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -161,8 +162,12 @@ public class ResourceLoader : UnityEngine.Object
     /// <returns>バイナリ</returns>
     public static byte[] LoadBinary(string[] names, string path = "BinaryPrefabs/")
     {
-        TextAsset retVal = Resources.Load(path + names, typeof(TextAsset)) as TextAsset;
-        return retVal.bytes;
+        List<byte> retVal = new List<byte>();
+        foreach (string name in names)
+        {
+            retVal.AddRange(LoadBinary(name, path).bytes);
+        }
+        return retVal.ToArray();
     }
 
     #endregion
