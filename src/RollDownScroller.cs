@@ -148,13 +148,13 @@ public class RollDownScroller : BaseScroller
             // change, so this track shrinks while the next one grows.
             if (change == false)
             {
-                AddScrollObject(deleteCount);
+                AddScrollObject(1);
             }
             else
             {
                 if (nextScroller != null)
                 {
-                    nextScroller.AddScrollObject(deleteCount);
+                    nextScroller.AddScrollObject(1);
                 }
             }
         }
