@@ -135,13 +135,13 @@ public class RollUpScroller : BaseScroller
             // scroller instead.
             if (change == false)
             {
-                AddScrollObject(deleteCount);
+                AddScrollObject(1);
             }
             else
             {
                 if (nextScroller != null)
                 {
-                    nextScroller.AddScrollObject(deleteCount);
+                    nextScroller.AddScrollObject(1);
                 }
             }
         }

@@ -298,8 +298,8 @@ public class RunJobTests
 	[Fact]
 	public void DeathCausesTheLionEatsTheCatBallInvolvesUpToResult()
 	{
-		var causes = new[] { new { x = 640, died = 115, panel = 117, gimmick = "gimmickLion", cause = 22, other = 23 },
-			new { x = 0, died = 128, panel = 131, gimmick = "gimmickCatBall", cause = 23, other = 22 } };
+		var causes = new[] { new { x = 520, died = 118, panel = 120, gimmick = "gimmickLion", cause = 22, other = 23 },
+			new { x = 0, died = 119, panel = 121, gimmick = "gimmickCatBall", cause = 23, other = 22 } };
 		Run[] runs = causes.AsParallel().AsOrdered().Select(c => {
 			string steer = "swipe 320 150 " + c.x + " 150 8\nframes 30\n", block = steer + "tap button_yes\nframes 5\ntap button_yes\n";
 			return new Run(ToMenu + Play + Times(c.died - 1, block) + steer + "dump\ntap button_yes\nframes 5\ntap button_yes\n"
