@@ -79,26 +79,25 @@ public class Sheet
             // Cells are stored row by row from each sheet's start index, with one-based cell and
             // row; with start 100 and 5 columns, cell 2 of row 3 is 100 + 2*5 + 1 = 111.
             int index = excelData.startIndexes[sheetNo] + ((row - 1) * excelData.cellMaxes[sheetNo]) + cell - 1;
-            // The array is indexed before the range checks run, so out-of-range positions can
-            // throw before the bounds are checked.
-            if (excelData.cellDatas[index] != null && cell <= excelData.cellMaxes[sheetNo] &&
-                row <= excelData.rowMaxes[sheetNo])
+            // The range checks run before the array is indexed.
+            if (cell >= 1 && row >= 1 && cell <= excelData.cellMaxes[sheetNo] &&
+                row <= excelData.rowMaxes[sheetNo] && excelData.cellDatas[index] != null)
             {
                 return excelData.cellDatas[index];
             }
             else
             {
-                if (excelData.cellDatas[index] == null)
-                {
-                    Debug.Log("Error cell is missing ... CellData = null");
-                }
-                else if (cell <= excelData.cellMaxes[sheetNo])
+                if (cell < 1 || cell > excelData.cellMaxes[sheetNo])
                 {
                     Debug.Log("Error cell is missing ... cell <= cellMaxes");
                 }
-                else if (row <= excelData.rowMaxes[sheetNo])
+                else if (row < 1 || row > excelData.rowMaxes[sheetNo])
                 {
                     Debug.Log("Error cell is missing ... row <= rowMaxes");
+                }
+                else if (excelData.cellDatas[index] == null)
+                {
+                    Debug.Log("Error cell is missing ... CellData = null");
                 }
             }
         }
@@ -155,8 +154,8 @@ public class Sheet
         string data = GetString(cell, row, sheetName);
         if (data != null)
         {
-            // float.Parse follows the current culture's decimal separator.
-            return float.Parse(data);
+            // float.Parse uses the invariant culture's decimal separator.
+            return float.Parse(data, System.Globalization.CultureInfo.InvariantCulture);
         }
         Debug.Log("Error cell is missing");
         // -1 doubles as the missing-cell value, so a cell that really holds -1 cannot be told
@@ -178,7 +177,7 @@ public class Sheet
             int sheetNo = GetSheetNo(sheetName);
             int index = excelData.startIndexes[sheetNo] + ((row - 1) * excelData.cellMaxes[sheetNo]) + cell - 1;
             // Unlike GetString there is no null check, only the range check.
-            if (cell <= excelData.cellMaxes[sheetNo] && row <= excelData.rowMaxes[sheetNo])
+            if (cell >= 1 && row >= 1 && cell <= excelData.cellMaxes[sheetNo] && row <= excelData.rowMaxes[sheetNo])
             {
                 return excelData.cellColors[index];
             }
