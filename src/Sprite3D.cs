@@ -21,7 +21,7 @@ public class Sprite3D : Sprite
 	protected bool					f_billBoardEnabled;
 	protected BillBoardType			f_billBoardType;
 
-	protected Camera				f_billBoardCamera = Camera.main;
+	protected Camera				f_billBoardCamera;
 
 	protected HitObjectList 		f_hitObjectList;
 
@@ -38,6 +38,11 @@ public class Sprite3D : Sprite
 	public override void OnAwake()
 	{
 		base.OnAwake();
+
+		if(f_billBoardCamera == null)
+		{
+			f_billBoardCamera = Camera.main;
+		}
 	}
 
 	//====================================================================================
@@ -79,7 +84,7 @@ public class Sprite3D : Sprite
 	protected virtual void UpdateBillBoard()
 	{
 		// Billboarding runs only while enabled and a camera is set. The camera field starts as
-		// Camera.main when the object is constructed, so it is null if no camera was tagged main
+		// Camera.main when the object awakes, so it is null if no camera was tagged main
 		// at that moment, until SetBillBoardCamera is called.
 		if(f_billBoardEnabled == true && f_billBoardCamera != null)
 		{
