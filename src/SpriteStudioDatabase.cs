@@ -28,9 +28,9 @@ public class SpriteStudioDatabase : SsAssetDatabase {
 	public void UnloadAnimation(string ssaName) {
 		SsAnimation[] anime = GetAnimeArray();
 		foreach(SsAnimation a in anime) {
-			// This is a substring match on the given name, so one argument can match any animation
-			// whose name appears inside it. Only the first match is removed per call.
-			if(ssaName.IndexOf(a.name) >= 0) {
+			// The given name matches exactly or as the last segment of a path, as it was loaded.
+			// Only the first match is removed per call.
+			if(a.name == ssaName || ssaName.EndsWith("/" + a.name)) {
 				animeList.Remove(a);
 				break;
 			}
