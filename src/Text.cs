@@ -68,7 +68,7 @@ public class Text : Sprite {
 			GameObject font = pdb.GetFont(fontName);
 			if (font != null) {
 				f_fontName = fontName;
-				f_text = GameObject.Instantiate(font, transform.localPosition, transform.rotation) as GameObject;
+				f_text = GameObject.Instantiate(font, transform.position, transform.rotation) as GameObject;
 				f_text.name = fontName;
 				f_text.transform.parent = transform;
 				// SysFontText取得
