@@ -151,6 +151,7 @@ public class Utility : UnityEngine.Object {
         //--------------------------------------------------------------------------
         public bool HitTest(BoundingBox boxA, BoundingBox boxB) {
             if (!CheckObbLine(boxA, boxB, boxB.GetVX())) return false;
+            if (!CheckObbLine(boxA, boxB, boxB.GetVY())) return false;
             if (!CheckObbLine(boxA, boxB, boxA.GetVX())) return false;
             if (!CheckObbLine(boxA, boxB, boxA.GetVY())) return false;
             return true;
@@ -163,20 +164,12 @@ public class Utility : UnityEngine.Object {
             // Normalize changes v in place. The vectors passed in come fresh from GetVX/GetVY, so
             // the boxes themselves are untouched.
             v.Normalize();
-            float xs = Mathf.Abs(boxB.position.x - boxA.position.x);
-            float ys = Mathf.Abs(boxB.position.y - boxA.position.y);
-            float len = Mathf.Sqrt(xs * xs + ys * ys);
-            // Atan2 takes (dx, dy) here, so the sine term below rebuilds |dx| and the cosine term
-            // rebuilds |dy|. Example: dx=3, dy=4 gives len 5, sin·len=3, cos·len=4.
-            float angle = Mathf.Atan2(boxB.position.x - boxA.position.x, boxB.position.y - boxA.position.y);
-            angle = angle * 180 / Mathf.PI;
-            float sin = Mathf.Abs(Mathf.Sin(angle * Mathf.PI / 180) * len);
-            float cos = Mathf.Abs(Mathf.Cos(angle * Mathf.PI / 180) * len);
-            // Absolute offset between the centres, projected onto the axis on the next line.
-            Vector boxsv = new Vector(sin, cos, 0);
-            float boxa = Vector.DotProduct(boxsv, v);
-            float boxx = Vector.DotProduct(boxA.GetVX(), v) + Vector.DotProduct(boxA.GetVY(), v);
-            float boxy = Vector.DotProduct(boxB.GetVX(), v) + Vector.DotProduct(boxB.GetVY(), v);
+            // Offset between the centres and the half-axes, each projected onto the axis as a
+            // length, so axes and half-axes pointing any way compare alike.
+            Vector boxsv = new Vector(boxB.position.x - boxA.position.x, boxB.position.y - boxA.position.y, 0);
+            float boxa = Mathf.Abs(Vector.DotProduct(boxsv, v));
+            float boxx = Mathf.Abs(Vector.DotProduct(boxA.GetVX(), v)) + Mathf.Abs(Vector.DotProduct(boxA.GetVY(), v));
+            float boxy = Mathf.Abs(Vector.DotProduct(boxB.GetVX(), v)) + Mathf.Abs(Vector.DotProduct(boxB.GetVY(), v));
             // The comparison is strict, so projections that exactly touch count as separated on
             // this axis.
             if (boxa < (boxx + boxy)) return true;
