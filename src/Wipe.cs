@@ -232,6 +232,7 @@ public class Wipe : Task
 		case WipeType.Unset:
 			for(int no = 0; no < SPRITE_MAX; no++){
 				f_sprites[no].SetVisible(false);
+				f_sprites[no].DisableBoxCollider();
 			}
 			f_animationSprites[ANIMATION_MAIN].SetVisible(false);
 			f_animationSprites[ANIMATION_SUB ].SetVisible(false);
