@@ -717,11 +717,11 @@ public class Work
 	}
 
 	public static float GetLevelRate(){
-		// Levels 1 to 6 read rateLevel[level - 1], so level 4 gives 2.5. Level 0, negative levels
-		// and levels of 7 or above give 1.0.
+		// Levels 1 to 7 read rateLevel[level - 1], so level 4 gives 2.5. Level 0, negative levels
+		// and levels above 7 give 1.0.
 		float[] rateLevel = {1.0f, 1.5f, 2.0f, 2.5f, 3.0f, 5.0f, 8.0f};
 		//難易度配列を超えていたら　戻り値　1.0f
-		if(level <= 0 || level >= 7)
+		if(level <= 0 || level > rateLevel.Length)
 		{
 			return 1.0f;
 		}

@@ -76,6 +76,8 @@ public class WorkRuleTests
 		Work.level = 6;
 		Assert.Equal(5.0f, Work.GetLevelRate());
 		Work.level = 7;
+		Assert.Equal(8.0f, Work.GetLevelRate());
+		Work.level = 8;
 		Assert.Equal(1.0f, Work.GetLevelRate());
 		Assert.Equal(1.2f, Work.PersentToRate(20), 5);
 		Assert.Equal(0.5f, Work.PersentToRate(-50), 5);
