@@ -208,7 +208,7 @@ public class Main : Task
 			if ( phase != PHASE_BOOT && phase != PHASE_CI ) {
 				// A press while an exit phase is already running is dropped, so a second
 				// confirmation dialog or fade cannot start on top of the first.
-				if ( phase != PHASE_EXIT_MENU && phase != PHASE_EXIT_GAME && phase != PHASE_EXIT_APP ) {
+				if ( phase != PHASE_EXIT_MENU && phase != PHASE_EXIT_GAME && phase != PHASE_EXIT_APP && phase != PHASE_EXIT_TOMENU ) {
 					if ( phase == PHASE_TITLE ) {
 						f_backKeyWaited = false;
 						SetPhase( PHASE_EXIT_APP );

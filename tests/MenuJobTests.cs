@@ -106,7 +106,8 @@ public class MenuJobTests
 		List<string> dumps = Dumps(Play(Menu + "tap button_m_collection\nframes 60\ndump\n"
 			+ "tap button_s_next\nframes 20\ndump\ntap button_l_collection\nframes 20\ndump\n"
 			+ "tap button_l_player\nframes 20\ntap button_l_listcard_player_00\nframes 20\ndump\n"
-			+ "tap 320 480\nframes 20\ntap button_m_back\nframes 60\ndump\n", data));
+			+ "tap 320 480\nframes 20\ntap button_m_back\nframes 60\ndump\n"
+			+ "tap button_m_collection\nframes 60\nkey Escape\nframes 5\nkey Escape\nframes 200\ndump\n", data));
 		Assert.Equal("1/9", Page(dumps[0]));
 		Assert.True(Shows(dumps[0], "icon_new_00"));
 		Assert.Equal("2/9", Page(dumps[1]));
@@ -115,6 +116,7 @@ public class MenuJobTests
 		Assert.Equal("しろ", TextOf(Under(dumps[3], "menu_card_middle"), "text_00"));				// the card's detail
 		Assert.False(Shows(dumps[3], "icon_new_00"));
 		Assert.True(Shows(dumps[4], "menu_next_bottom"));
+		Assert.True(Shows(dumps[5], "button_l_play"));		// a second back key during the fade is dropped
 		JsonElement card = Save(data, "SystemData.bin").GetProperty("cardDataList")[0];
 		Assert.Equal("000", card.GetProperty("id").GetString());
 		Assert.False(card.GetProperty("newCard").GetBoolean());
