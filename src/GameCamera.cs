@@ -37,32 +37,32 @@ public class GameCamera : Sprite
 	public override void OnAwake()
 	{
 		// カメラコンポーネント初期化
-		f_camera		= gameObject.GetComponent<Camera>() as Camera;
+		f_camera		= gameObject.GetComponent<Camera>();
 
 		// GUIレイヤーコンポーネント初期化
-		f_guiLayer		= gameObject.GetComponent<GUILayer>() as GUILayer;
+		f_guiLayer		= gameObject.GetComponent<GUILayer>();
 
 		// オーディオリスナーコンポーネント初期化
-		f_audioListener	= gameObject.GetComponent<AudioListener>() as AudioListener;
+		f_audioListener	= gameObject.GetComponent<AudioListener>();
 
 		// カメラコンポーネントがなかったら生成
 		if( f_camera == null )
 		{
             // Components are looked up first and only added when missing, so a camera set up in
             // the scene keeps its inspector values until SetDefaultSetting below overwrites them.
-            f_camera	= gameObject.AddComponent<Camera>() as Camera;
+            f_camera	= gameObject.AddComponent<Camera>();
 		}
 
 		// GUIレイヤーコンポーネントがなかったら生成
 		if( f_guiLayer == null )
 		{
-			f_guiLayer	= gameObject.AddComponent<GUILayer>() as GUILayer;
+			f_guiLayer	= gameObject.AddComponent<GUILayer>();
 		}
 
 		// オーディオリスナーコンポーネントがなかったら生成
 		if( f_audioListener == null )
 		{
-			f_audioListener	= gameObject.AddComponent<AudioListener>() as AudioListener;
+			f_audioListener	= gameObject.AddComponent<AudioListener>();
 		}
 
         // デフォルトセッティング

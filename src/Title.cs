@@ -666,7 +666,7 @@ public class Title : Task
 			// キャラクター作成.
 			for (int i=0; i<CHARACTER_MAX; i++) {
 				// キャラクター動きを入れた値.
-				float pZ = CharacterPosition [i].x + (10.0f * Mathf.Cos ((float)f_characterRadians [i] * (Mathf.PI / 180.0f)));
+				float pZ = CharacterPosition [i].x + (10.0f * Mathf.Cos (f_characterRadians [i] * (Mathf.PI / 180.0f)));
 				// １番目は必ず自分のキャラクター.
 				if( i == 0){
 					f_characters [i].Create2D(Work.characterData.useChatacterId, 0);
@@ -743,7 +743,7 @@ public class Title : Task
 		// キャラクター.
 		float fX = 0.0f;
 		for (int i=0; i<CHARACTER_MAX; i++) {
-			fX = CharacterPosition[i].x + (10.0f * Mathf.Cos((float)f_characterRadians[i]*(Mathf.PI/180.0f)));
+			fX = CharacterPosition[i].x + (10.0f * Mathf.Cos(f_characterRadians[i]*(Mathf.PI/180.0f)));
 			f_characters[i].SetPosition2D(fX, CharacterPosition[i].y , CharacterPosition[i].z);
 			f_characterRadians[i] += f_characterAddRadians[i];
 
@@ -780,7 +780,7 @@ public class Title : Task
 		Vector3 pos;
 		for (int i=0; i<CLOUD_MAX; i++) {
 			pos = f_sprites[SPRITE_CLOUD_01+i].GetPosition();
-			cloud_pY = CloudPositionY[i] + (10.0f * Mathf.Sin((float)f_cloudRadians[i]*(Mathf.PI/180.0f)));
+			cloud_pY = CloudPositionY[i] + (10.0f * Mathf.Sin(f_cloudRadians[i]*(Mathf.PI/180.0f)));
 			f_sprites[SPRITE_CLOUD_01+i].SetPosition(pos.x, cloud_pY, pos.z);
 			f_cloudRadians[i] += f_cloudAddRadians[i];
 		}

@@ -69,7 +69,7 @@ public class TouchPointer : Sprite {
 						f_touchPositions[fingerId].Set(vpos.x, vpos.y, 0);
 
 						// Raw screen pixels are kept as well, unconverted.
-						f_localTouchPositions[fingerId] = (Vector2)touch.position;
+						f_localTouchPositions[fingerId] = touch.position;
 						UpdateTouchingObject(f_localTouchPositions[fingerId]);
 					}
 				}

@@ -40,7 +40,7 @@ public class FishMongerAlert : Task
 
         // One sprite per slot: SPRITE_ALERT, SPRITE_LEFT and SPRITE_RIGHT index this array, so
         // SPRITE_MAX must stay one past the highest of them.
-        f_sprites = new Sprite[(int)SPRITE_MAX];
+        f_sprites = new Sprite[SPRITE_MAX];
         for (int i = 0; i < SPRITE_MAX; i++)
         {
             f_sprites[i] = AddSprite("Sprite", "sprite", true);

@@ -97,7 +97,7 @@ public class FishMongerAttack : Task
 
         // Character 0 is the stall target and does not jump; every other character becomes one
         // cat, so a single character gives zero cats.
-        f_maxCatCount = (int)Work.characterGroup.GetNumCharacters() - 1;
+        f_maxCatCount = Work.characterGroup.GetNumCharacters() - 1;
 
         int idx = 1;
         // The side of the goal's x sets the camera turn and which intro banner plays.
@@ -110,14 +110,14 @@ public class FishMongerAttack : Task
             for (int i = 0; i < f_maxCatCount; i++)
             {
                 f_cats[i] = new FishAttackCat();
-                f_cats[i].character = Work.characterGroup.GetCharacter((int)idx);
+                f_cats[i].character = Work.characterGroup.GetCharacter(idx);
 
                 idx++;
             }
         }
 
         // スプライト生成.
-        f_animationSprites = new AnimationSprite[(int)ANIM_SPRITE_MAX];
+        f_animationSprites = new AnimationSprite[ANIM_SPRITE_MAX];
 
         for (int i = 0; i < ANIM_SPRITE_MAX; i++)
         {
