@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The menu jobs (J4, J7, J8, J19-J21, J25-J28), each played by the host from the program's start
+/// The menu jobs, each played by the host from the program's start
 /// with a script written from its dump output, and checked in the log, the dump or the saves.
 /// </summary>
 public class MenuJobTests

@@ -1,4 +1,4 @@
-// The run's jobs (J9-J18, J30 in the jobs list): the player from its start with a script, as a
+// The run's jobs: the player from its start with a script, as a
 // person plays it, read through the log, the dumps and the save files.
 using System;
 using System.Collections.Generic;
@@ -93,7 +93,7 @@ public class RunJobTests
 	}
 
 	/// <summary>
-	/// J9: item 100 (super catnip, 1 money) is picked, play asks to pay 1; Yes takes it from the
+	/// Item 100 (super catnip, 1 money) is picked, play asks to pay 1; Yes takes it from the
 	/// saved money and the run starts with the catnip roll.
 	/// </summary>
 	[Fact]
@@ -111,7 +111,7 @@ public class RunJobTests
 		Assert.True(r.Dumps[2].Shows("eff_matatabi_telop_ssa"));
 	}
 
-	/// <summary>J9: item 102 costs 2; with 1 money Yes offers the shop for the 1 missing, No goes back.</summary>
+	/// <summary>Item 102 costs 2; with 1 money Yes offers the shop for the 1 missing, No goes back.</summary>
 	[Fact]
 	public void TooLittleMoneyForTheItemOffersTheShop()
 	{
@@ -128,7 +128,7 @@ public class RunJobTests
 	}
 
 	/// <summary>
-	/// J10: a swipe moves the cat by its length over the swipe weight (100 px a unit) and its
+	/// A swipe moves the cat by its length over the swipe weight (100 px a unit) and its
 	/// release makes it jump; score and coins grow; steered far left the cat falls into the next
 	/// river (the river achievement), the continue panel's No ends the run, home leaves Result.
 	/// </summary>
@@ -149,7 +149,7 @@ public class RunJobTests
 		Assert.True(r.Dumps[4].Shows("button_l_play") && !r.Dumps[4].Result);
 	}
 
-	/// <summary>J11: the fever button does nothing until coins fill the gauge; then it starts the fever (speed 15).</summary>
+	/// <summary>The fever button does nothing until coins fill the gauge; then it starts the fever (speed 15).</summary>
 	[Fact]
 	public void FeverStartsOnlyFromAFullGauge()
 	{
@@ -162,7 +162,7 @@ public class RunJobTests
 	}
 
 	/// <summary>
-	/// J12: pause, resume; pause, retry (dialog 37) starts a new run; pause, home (dialog 35)
+	/// Pause, resume; pause, retry (dialog 37) starts a new run; pause, home (dialog 35)
 	/// goes to the menu; the coins of the runs are not credited.
 	/// </summary>
 	[Fact]
@@ -187,7 +187,7 @@ public class RunJobTests
 	}
 
 	/// <summary>
-	/// J13: cat 040 revives once for free (no panel); the next death shows the panel at 1 money
+	/// Cat 040 revives once for free (no panel); the next death shows the panel at 1 money
 	/// and 5 cats, Yes and the dialog's Yes take the money (saved) and the run goes on; the third
 	/// death shows 3 money and 10 cats, and the countdown running out ends the run at Result.
 	/// </summary>
@@ -217,7 +217,7 @@ public class RunJobTests
 	}
 
 	/// <summary>
-	/// J14: a first run shows the game, obstacle, cat box and fever tutorials once each; each
+	/// A first run shows the game, obstacle, cat box and fever tutorials once each; each
 	/// closed tutorial is saved at once (the run is left before it ends, nothing else is saved).
 	/// </summary>
 	[Fact]
@@ -232,7 +232,7 @@ public class RunJobTests
 	}
 
 	/// <summary>
-	/// J15, J16, J18: a player who has not met a lost article yet gets a card from the first one;
+	/// A player who has not met a lost article yet gets a card from the first one;
 	/// pushed out, Result multiplies the score by the cat's bonus (type 0 level 1: 5 %), saves it
 	/// as the high score with the coins, draws a new card into the save, shows the result
 	/// tutorial once; retry starts a new run.
@@ -316,7 +316,7 @@ public class RunJobTests
 	}
 
 	/// <summary>
-	/// J30: the app suspended in a run writes the system and character saves and the run pauses;
+	/// The app suspended in a run writes the system and character saves and the run pauses;
 	/// back in front the pause panel waits, and its resume plays on.
 	/// </summary>
 	[Fact]
