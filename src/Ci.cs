@@ -318,7 +318,7 @@ public class Ci : Task
 		{
 			// Waiting for the wipe to finish is done on later frames, because on frame 0 the wipe
 			// has only just been started.
-			Work.wipe.Play(Wipe.WipeType.BlackFadeIn, -256.0f);
+			Work.wipe.Play(Wipe.WipeType.BlackFadeIn, ConstParams.LAYER_WIPE);
 		}
 		else
 		{
@@ -417,7 +417,7 @@ public class Ci : Task
 	{
 		if(GetPhaseTime() == 0)
 		{
-			Work.wipe.Play(Wipe.WipeType.WhiteFadeOut, -256.0f);
+			Work.wipe.Play(Wipe.WipeType.WhiteFadeOut, ConstParams.LAYER_WIPE);
 		}
 		else
 		{

@@ -197,7 +197,7 @@ public class Collection : Task
     {
         if (GetPhaseTime() == 0)
         {
-            Work.wipe.Play(Wipe.WipeType.WhiteFadeIn, -256.0f);
+            Work.wipe.Play(Wipe.WipeType.WhiteFadeIn, ConstParams.LAYER_WIPE);
             OpenMenu();
             MakePage();
         }
@@ -549,7 +549,7 @@ public class Collection : Task
     {
         if (GetPhaseTime() == 0)
         {
-            Work.wipe.Play(Wipe.WipeType.WhiteFadeOut, -256.0f);
+            Work.wipe.Play(Wipe.WipeType.WhiteFadeOut, ConstParams.LAYER_WIPE);
         }
         else if (!Work.wipe.IsPlaying())
         {

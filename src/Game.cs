@@ -317,7 +317,7 @@ public class Game : Task
 	{
 		if (GetPhaseTime() == 0)
 		{
-			Work.wipe.Play(Wipe.WipeType.AnimationFadeIn, -256f);
+			Work.wipe.Play(Wipe.WipeType.AnimationFadeIn, ConstParams.LAYER_WIPE);
 			
 			Work.adBanner.Close();
 		}
@@ -545,7 +545,7 @@ public class Game : Task
 			soundPlayer.StopBgm(SoundPlayer.BgmChannel.Play0, 0.5f);
 			soundPlayer.StopBgm(SoundPlayer.BgmChannel.Play1, 0.5f);
 			
-			Work.wipe.Play(Wipe.WipeType.WhiteFadeOut, -256f);
+			Work.wipe.Play(Wipe.WipeType.WhiteFadeOut, ConstParams.LAYER_WIPE);
 		}
 		else if (!Work.wipe.IsPlaying())
 		{

@@ -249,11 +249,11 @@ public class Menu : Task
       // Returning from a round uses the animated wipe. Every other scene fades from white.
       if (f_beforeScene == ConstParams.SCENE_GAME)
       {
-        Work.wipe.Play(Wipe.WipeType.AnimationFadeIn, -256f);
+        Work.wipe.Play(Wipe.WipeType.AnimationFadeIn, ConstParams.LAYER_WIPE);
       }
       else
       {
-        Work.wipe.Play(Wipe.WipeType.WhiteFadeIn, -256f);
+        Work.wipe.Play(Wipe.WipeType.WhiteFadeIn, ConstParams.LAYER_WIPE);
       }
     }
     else
@@ -837,16 +837,16 @@ public class Menu : Task
       {
         Work.backKeyLocked = true;
 
-        Work.wipe.Play(Wipe.WipeType.AnimationFadeOut, -256f);
+        Work.wipe.Play(Wipe.WipeType.AnimationFadeOut, ConstParams.LAYER_WIPE);
         soundPlayer.StopBgm(SoundPlayer.BgmChannel.Play0, 2f);
       }
       else if (f_exitCode == ConstParams.EXIT_CODE_TO_TITLE)
       {
-        Work.wipe.Play(Wipe.WipeType.WhiteFadeOut, -256f);
+        Work.wipe.Play(Wipe.WipeType.WhiteFadeOut, ConstParams.LAYER_WIPE);
       }
       else
       {
-        Work.wipe.Play(Wipe.WipeType.WhiteFadeOut, -256f);
+        Work.wipe.Play(Wipe.WipeType.WhiteFadeOut, ConstParams.LAYER_WIPE);
       }
     }
     else

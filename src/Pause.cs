@@ -203,7 +203,7 @@ public class Pause : Task
 			this.DisableSelectButton();
 			// This uses the shared Work.wipe, not this task's own wipe. The exit also waits at
 			// least 30 frames into this phase even if that wipe reports it has stopped earlier.
-			Work.wipe.Play(Wipe.WipeType.AnimationFadeOut, -256.0f);
+			Work.wipe.Play(Wipe.WipeType.AnimationFadeOut, ConstParams.LAYER_WIPE);
 		}
 		else if(Work.wipe.IsPlaying() == false && this.GetPhaseTime() >= 30)
 		{

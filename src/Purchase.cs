@@ -540,7 +540,7 @@ public class Purchase : Task
 	{
 		if(GetPhaseTime() == 0)
 		{
-			Work.wipe.Play(Wipe.WipeType.WhiteFadeIn, -256.0f);
+			Work.wipe.Play(Wipe.WipeType.WhiteFadeIn, ConstParams.LAYER_WIPE);
 			UpdatePrice();
 			f_loading.SetVisible(false);
 			f_state = 0;
@@ -1286,7 +1286,7 @@ public class Purchase : Task
 	{
 		if(GetPhaseTime() == 0)
 		{
-			Work.wipe.Play(Wipe.WipeType.WhiteFadeOut, -256.0f);
+			Work.wipe.Play(Wipe.WipeType.WhiteFadeOut, ConstParams.LAYER_WIPE);
 		}
 		else if(Work.wipe.IsPlaying() == false)
 		{

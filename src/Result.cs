@@ -286,7 +286,7 @@ public class Result : Task
 		// Otherwise the continue overlay is switched to its over state.
 		if(Work.continues == null)//強制終了以外
 		{
-			Work.wipe.Play(Wipe.WipeType.WhiteFadeIn, -256f);
+			Work.wipe.Play(Wipe.WipeType.WhiteFadeIn, ConstParams.LAYER_WIPE);
 		}
 		else
 		{
@@ -1392,7 +1392,7 @@ public class Result : Task
 	private void _FadeOut()
 	{
 		if(GetPhaseTime()==0){
-			Work.wipe.Play(Wipe.WipeType.AnimationFadeOut, -256f);
+			Work.wipe.Play(Wipe.WipeType.AnimationFadeOut, ConstParams.LAYER_WIPE);
 			soundPlayer.StopBgm(SoundPlayer.BgmChannel.Play0, 0);
 		}else if(!Work.wipe.IsPlaying()){
 

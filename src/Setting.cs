@@ -410,7 +410,7 @@ public class Setting : Task
             // task, 2 wait for fade-in.
             f_state = 0;
 
-            Work.wipe.Play(Wipe.WipeType.WhiteFadeOut, -256.0f);
+            Work.wipe.Play(Wipe.WipeType.WhiteFadeOut, ConstParams.LAYER_WIPE);
         }
         else if (f_state == 0)
         {
@@ -438,7 +438,7 @@ public class Setting : Task
                 {
                     // The fade-in starts only after the purchase task exits, so the screen stays
                     // white through the change.
-                    Work.wipe.Play(Wipe.WipeType.WhiteFadeIn, -256.0f);
+                    Work.wipe.Play(Wipe.WipeType.WhiteFadeIn, ConstParams.LAYER_WIPE);
                     f_state++;
                 }
             }

@@ -297,7 +297,7 @@ public class Title : Task
 		{
 			if (GetPhaseTime() == 10)
 			{
-				Work.wipe.Play(Wipe.WipeType.WhiteFadeIn, -256.0f);
+				Work.wipe.Play(Wipe.WipeType.WhiteFadeIn, ConstParams.LAYER_WIPE);
 
 				// メインメニュー.
 				OpenMainMenu();
@@ -588,7 +588,7 @@ public class Title : Task
 			Work.backKeyLocked = true;
 
 			DisableSelectButton();
-			Work.wipe.Play(Wipe.WipeType.WhiteFadeOut, -256.0f);
+			Work.wipe.Play(Wipe.WipeType.WhiteFadeOut, ConstParams.LAYER_WIPE);
 		}
 		else if (! Work.wipe.IsPlaying())
 		{

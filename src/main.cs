@@ -128,12 +128,12 @@ public class Main : Task
 		Work.wipe = AddTask( "Wipe" , "wipe" , true ) as Wipe;
 		// The shared wipe starts as a black blank, so nothing shows before the first screen fades
 		// in.
-		Work.wipe.Play( Wipe.WipeType.BlackBlank , -256f);
+		Work.wipe.Play( Wipe.WipeType.BlackBlank , ConstParams.LAYER_WIPE);
 		
 		f_wipe = AddTask( "Wipe" , "systemWipe" , true ) as Wipe;
 		// A second, separate wipe is used only by the exit phases, so their fades do not conflict
 		// with the screens' own wipes.
-		f_wipe.Play( Wipe.WipeType.Unset , -256f);
+		f_wipe.Play( Wipe.WipeType.Unset , ConstParams.LAYER_WIPE);
 		f_wipe.SetPauseGroup( ConstParams.PAUSE_GROUP_BACKKEY );
 		
 		Work.adBanner = AddTask( "AdBanner" , "adBanner" , true ) as AdBanner;
@@ -529,7 +529,7 @@ public class Main : Task
 
 			// f_wipe was put in PAUSE_GROUP_BACKKEY, so pausing the default and system groups here
 			// does not include it, and the fade still plays while time is stopped.
-			f_wipe.Play( Wipe.WipeType.WhiteFadeOut , -256f);
+			f_wipe.Play( Wipe.WipeType.WhiteFadeOut , ConstParams.LAYER_WIPE);
 			++f_state;
 		} else if ( f_state == 1 ) {
 			if ( ! f_wipe.IsPlaying() ) {
@@ -539,7 +539,7 @@ public class Main : Task
 
 				// Work.wipe covers the screen in white before the screens are closed and f_wipe is
 				// cleared in the next step, so the teardown stays hidden.
-				Work.wipe.Play( Wipe.WipeType.WhiteBlank , -256f);
+				Work.wipe.Play( Wipe.WipeType.WhiteBlank , ConstParams.LAYER_WIPE);
 				++f_state;
 			}
 		} else if ( f_state == 2 ) {
@@ -571,10 +571,10 @@ public class Main : Task
 			}
 			
 			// The system fade is cleared only after Work.wipe has taken over covering the screen.
-			f_wipe.Play( Wipe.WipeType.Unset , -256f);
+			f_wipe.Play( Wipe.WipeType.Unset , ConstParams.LAYER_WIPE);
 			++f_state;
 		} else if ( f_state == 3 ) {
-			Work.wipe.Play( Wipe.WipeType.WhiteBlank , -256f);
+			Work.wipe.Play( Wipe.WipeType.WhiteBlank , ConstParams.LAYER_WIPE);
 			// The title task is set again to blank white so the next screen starts behind a
 			// covered screen.
 			SetPhase( PHASE_TITLE );
@@ -599,7 +599,7 @@ public class Main : Task
 			soundPlayer.StopSeAll( 0.5f );
 			soundPlayer.StopVoiceAll( 0.5f );
 
-			f_wipe.Play( Wipe.WipeType.WhiteFadeOut , -256f);
+			f_wipe.Play( Wipe.WipeType.WhiteFadeOut , ConstParams.LAYER_WIPE);
 			++f_state;
 		} else if ( f_state == 1 ) {
 			if ( ! f_wipe.IsPlaying() ) {
@@ -607,7 +607,7 @@ public class Main : Task
 				Pause( ConstParams.PAUSE_GROUP_SYSTEM, f_pauseGroups[ 1 ] );
 				Utility.SetTimeScale( f_timeScale );
 
-				Work.wipe.Play( Wipe.WipeType.WhiteBlank , -256f);
+				Work.wipe.Play( Wipe.WipeType.WhiteBlank , ConstParams.LAYER_WIPE);
 				++f_state;
 			}
 		} else if ( f_state == 2 ) {
@@ -636,10 +636,10 @@ public class Main : Task
 				Work.result.Exit( -1 );
 			}
 			
-			f_wipe.Play( Wipe.WipeType.Unset , -256f);
+			f_wipe.Play( Wipe.WipeType.Unset , ConstParams.LAYER_WIPE);
 			++f_state;
 		} else if ( f_state == 3 ) {
-			Work.wipe.Play( Wipe.WipeType.WhiteBlank , -256f);
+			Work.wipe.Play( Wipe.WipeType.WhiteBlank , ConstParams.LAYER_WIPE);
 			// Like _ExitMenu, but the phase goes to the menu instead of the title.
 			SetPhase( PHASE_MENU );
 		}
@@ -677,7 +677,7 @@ public class Main : Task
 					if ( Work.dialog.GetSelectButton() == 0 ) {
 						soundPlayer.StopSeAll( 0.5f );
 						soundPlayer.StopVoiceAll( 0.5f );
-						f_wipe.Play( Wipe.WipeType.WhiteFadeOut , -256f);
+						f_wipe.Play( Wipe.WipeType.WhiteFadeOut , ConstParams.LAYER_WIPE);
 						++f_state;
 					} else {
 						// On cancel, the pause groups and time scale saved above are put back
@@ -696,13 +696,13 @@ public class Main : Task
 				Pause( ConstParams.PAUSE_GROUP_SYSTEM, f_pauseGroups[ 1 ] );
 				Utility.SetTimeScale( f_timeScale );
 				
-				Work.wipe.Play( Wipe.WipeType.WhiteBlank , -256f);
+				Work.wipe.Play( Wipe.WipeType.WhiteBlank , ConstParams.LAYER_WIPE);
 				++f_state;
 			}
 		} else if ( f_state == 2 ) {
 			// ゲームを閉じて、メニュー画面へ
 			Work.game.Exit( ConstParams.EXIT_CODE_TO_RESUME_GAME );
-			f_wipe.Play( Wipe.WipeType.Unset , -256f);
+			f_wipe.Play( Wipe.WipeType.Unset , ConstParams.LAYER_WIPE);
 			++f_state;
 		} else if ( f_state == 3 ) {
 			// Step 3 runs one frame after the wipe was cleared, giving the tasks a frame to exit
