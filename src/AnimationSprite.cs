@@ -362,10 +362,6 @@ public class AnimationSprite : Sprite3D
      ***************************************************************************/
     public bool ReplaceAnimation(string animationName, bool restart = false)
     {
-        if (f_animation == null)
-        {
-            return (PlayAnimation(animationName, restart));
-        }
         if (f_animation != null)
         {
             if (animationName == null)
@@ -411,6 +407,10 @@ public class AnimationSprite : Sprite3D
             {
                 Debug.LogWarning("Worning don't load animation name:" + animationName);
             }
+        }
+        else
+        {
+            return (PlayAnimation(animationName, restart));
         }
         return (false);
     }

@@ -773,22 +773,11 @@ public class Customize : Task {
 
                 f_characterLevelInfos[f_selectType].acquisition = true;
 
-                CharacterDataEntity dataEntity = Work.GetCharacterDataEntity(f_characterInfos[0].id);
                 // A cat that has never been seen may have no saved record yet, so one is created
                 // here.
-                if (dataEntity != null)
-                {
-                    dataEntity.acquisition = true;
-                    Work.AddCardMax(f_characterInfos[0].id, 1);
-                }
-                else
-                {
-                    dataEntity = new CharacterDataEntity();
-                    dataEntity.id = f_characterInfos[0].id;
-                    dataEntity.acquisition = true;
-                    Work.characterData.characterDataList.Add(dataEntity);
-                    Work.AddCardMax(f_characterInfos[0].id, 1);
-                }
+                CharacterDataEntity dataEntity = GetOrAddCharacterDataEntity(f_characterInfos[0].id);
+                dataEntity.acquisition = true;
+                Work.AddCardMax(f_characterInfos[0].id, 1);
                 AddSuccessInfo(f_characterInfos[0], f_selectType, 0, SuccessType.Unlock);
             }
 
@@ -1987,6 +1976,9 @@ public class Customize : Task {
         f_successInfos.AddLast(info);
     }
 
+    /// <summary>
+    /// The saved record of the cat, added first if the save has none.
+    /// </summary>
     private CharacterDataEntity GetOrAddCharacterDataEntity(string id)
     {
         CharacterDataEntity dataEntity = Work.GetCharacterDataEntity(id);

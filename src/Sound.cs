@@ -134,7 +134,8 @@ public class Sound : Task {
 	/// 再生.
 	public void Play(AudioClip audioClip, float fadeTime = 0, bool loop = true) {
 		// With a fade, the current volume becomes the target and playback starts at 0. A fadeTime
-		// of 0 or less starts at once at the current volume, or at the pre-fade volume if a fade-out is running.
+		// of 0 or less starts at once at the current volume, or at the pre-fade volume if a fade-out
+		// is running.
 		if (fadeTime > 0) {
 			f_fadeMode = FadeMode.In;
 			f_fadeStartVolume = 0;
