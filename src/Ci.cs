@@ -376,7 +376,7 @@ public class Ci : Task
 		}
 		else if(f_state == STATE_LOAD_CROSS_FADE_WAITED)
 		{
-			if(f_menuSprites[MENU_CI_01].IsAlphaMoving("bg_ci_0") == false)
+			if(f_menuSprites[MENU_CI_01].IsAlphaMoving("bg_ci_1") == false)
 			{
 				f_frameCount = 0;
 				f_state = STATE_LOAD_CI_FINISHED;

@@ -1374,7 +1374,7 @@ public class Game : Task
 			float move = 10 * Mathf.Sin(f_feverGaugeAnimTime * Mathf.Deg2Rad);
 			f_menuSprites[0].SetPosition("obj_hand", handPos.x, handPos.y + move, handPos.z);
 			move = 0.2f * Mathf.Sin(f_feverGaugeAnimTime * Mathf.Deg2Rad);
-			f_menuSprites[0].SetScale("icon_fever_balloon", 1.0f - move, 1.0f - move, 1f, 0, Sprite.InterpolationMode.Linear);
+			f_menuSprites[0].SetScale("icon_feverballoon", 1.0f - move, 1.0f - move, 1f, 0, Sprite.InterpolationMode.Linear);
 			f_feverGaugeAnimTime += 20;
 		}
 	}

@@ -153,10 +153,11 @@ public class RunJobTests
 	[Fact]
 	public void FeverStartsOnlyFromAFullGauge()
 	{
-		Run r = new Run(ToMenu + Play + "tap button_fever\nframes 30\ndump\nframes 570\ndump\ntap button_fever\nframes 30\ndump\nframes 30\ndump\nquit\n", Saves());
-		Dump early = r.Dumps[0], full = r.Dumps[1], fever = r.Dumps[2], on = r.Dumps[3];
+		Run r = new Run(ToMenu + Play + "tap button_fever\nframes 30\ndump\nframes 570\ndump\nframes 2\ndump\ntap button_fever\nframes 30\ndump\nframes 30\ndump\nquit\n", Saves());
+		Dump early = r.Dumps[0], full = r.Dumps[1], fever = r.Dumps[3], on = r.Dumps[4];
 		Assert.False(early.Shows("obj_hand") || early.Shows("eff_linework_top_ssa"));
 		Assert.True(full.Shows("obj_hand") && full.Shows("icon_feverballoon") && !full.Shows("eff_linework_top_ssa"));
+		Assert.NotEqual(full.Width("icon_feverballoon"), r.Dumps[2].Width("icon_feverballoon"));	// the balloon pulses
 		Assert.True(fever.Shows("eff_linework_top_ssa") && !fever.Shows("obj_hand"));
 		Assert.True(on.Score - fever.Score >= 15 * 30, "fever speed: " + fever.Score + " -> " + on.Score);
 	}
