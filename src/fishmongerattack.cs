@@ -562,9 +562,8 @@ public class FishMongerAttack : Task
             8,
         };
 
-        // Levels 1 to 6 map to rates 1 to 3; any other level returns 1, so the last entry, 8, is
-        // never reached.
-        if (Work.level <= 0 || Work.level >= 7)
+        // Levels 1 to 7 read rates[level - 1]; any other level returns 1.
+        if (Work.level <= 0 || Work.level > rates.Length)
         {
             return 1.0f;
         }

@@ -351,7 +351,8 @@ public class RunJobTests
 
 		/// <summary>
 		/// Game's speed table (GameLevel sheet, as Ci loads it): the level is the first row whose
-		/// distance is beyond the distance run, past the last row the last one.
+		/// distance is beyond the distance run, past the last row the last one. The fishmonger's
+		/// attack scores by the same level's rate, 8 at the last level.
 		/// </summary>
 		[Fact]
 		public void LevelAndSpeedFollowTheDistanceRun()
@@ -367,6 +368,7 @@ public class RunJobTests
 				Assert.Equal(row[1], Work.level);
 				Assert.Equal(row[2], Work.map.GetLoopSpeed());
 			}
+			Assert.Equal(8f, (float)Call(Bare<FishMongerAttack>(), "GetLevelRate"));
 		}
 
 		/// <summary>
